@@ -1,0 +1,6 @@
+namespace BELTARIA.Agent.Common.Utilities.Communication
+{
+    public class HttpClient
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using BELTARIA.Agent.Common.Utilities;
+using BELTARIA.Agent.Common.Remoting.DataStructures.Task;
+using BELTARIA.Agent.Common.Remoting.DataStructures.Database;
+
+namespace BELTARIA.Agent.Service.Business.TaskManagement
+{
+    /// <summary>
+    /// Each step below returns Good unconditionally, so none of them can lower the database group
+    /// rating.
+    /// </summary>
+    public class RatingDatabaseInformation : RatingGroup
+    {
+        /// <summary>
+        /// Always Good regardless of release data.
+        /// </summary>
+        public RatingValue RatingStepDatabaseReleaseInformation()
+        {
+            return RatingValue.Good;
+        }
+
+        public RatingValue RatingStepDatabaseSettingsInformation()
+        {
+            return RatingValue.Good;
+        }
+
+        /// <summary>
+        /// Always Good regardless of statistics collected.
+        /// </summary>
+        public RatingValue RatingStepCompanyDatabaseStatistic()
+        {
+            return RatingValue.Good;
+        }
+    }
+}

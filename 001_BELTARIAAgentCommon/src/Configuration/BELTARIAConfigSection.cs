@@ -38,22 +38,22 @@ namespace BELTARIA.Agent.Common.Configuration
         [ConfigurationProperty("name", IsRequired = true)]
         public String Name
         {
-            get { return (String)this["name"]; }
-            set { this["name"] = value; }
+            get { return (String)base["name"]; }
+            set { base["name"] = value; }
         }
 
         [ConfigurationProperty("description", IsRequired = false)]
         public String Description
         {
-            get { return (String)this["description"]; }
-            set { this["description"] = value; }
+            get { return (String)base["description"]; }
+            set { base["description"] = value; }
         }
 
         [ConfigurationProperty("propertyList", IsDefaultCollection = true)]
         [ConfigurationCollection(typeof(SimplePropertyCollection), AddItemName = "property")]
         public SimplePropertyCollection PropertyList
         {
-            get { return (SimplePropertyCollection)this["propertyList"]; }
+            get { return (SimplePropertyCollection)base["propertyList"]; }
         }
 
         [ConfigurationProperty("propertyGroupList", IsDefaultCollection = true)]
@@ -62,7 +62,7 @@ namespace BELTARIA.Agent.Common.Configuration
         {
             get
             {
-                return (PropertyGroupCollection)this["propertyGroupList"];
+                return (PropertyGroupCollection)base["propertyGroupList"];
             }
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using BELTARIA.Agent.Common.Configuration;
-using BELTARIA.Agent.Common.Utilities.Security.Cryptographer;
+using static BELTARIA.Agent.Common.Utilities.Security.Cryptographer;
 using System.Text.RegularExpressions;
 
 namespace BELTARIA.Agent.Common.DataAccessing

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BELTARIA.Agent.Common.Utilities;
-using BELTARIA.Agent.Common.Utilities.Security.Cryptographer;
+using static BELTARIA.Agent.Common.Utilities.Security.Cryptographer;
 
 namespace BELTARIA.Agent.Common.Entities
 {

@@ -12,7 +12,6 @@ using System.Security;
 using BELTARIA.Agent.Common.Configuration;
 using BELTARIA.Agent.Common.Entities.ORMapping;
 using BELTARIA.Agent.Common.DataAccessing;
-using BELTARIA.Agent.Common.DataAccessing.Filters;
 using BELTARIA.Agent.Common.Utilities;
 
 namespace BELTARIA.Agent.Common.Entities

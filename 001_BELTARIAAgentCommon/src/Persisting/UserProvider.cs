@@ -1,6 +1,6 @@
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Utilities;
-using BELTARIA.Agent.Common.Utilities.Security.Cryptographer;
+using static BELTARIA.Agent.Common.Utilities.Security.Cryptographer;
 
 namespace BELTARIA.Agent.Common.Persisting
 {

@@ -1,9 +1,6 @@
 using System.ServiceProcess;
 using System.Threading;
 
-using EWA.TaskFramework.Base;
-using EWA.TaskFramework.Tasks.Entities;
-using EWA.TaskFramework.Tasks.Manager;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Remoting;

@@ -1,7 +1,6 @@
 using System;
 using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Common.Logging;
-using BELTARIA.Agent.Service.Business.Logging;
 using BELTARIA.Agent.Common.Persisting;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Service.Properties;

@@ -48,7 +48,7 @@ namespace BELTARIA.Agent.Service.Infrastructure
             LogManager.Logger.Info("Sending email...");
             // The channel is cast before recipients are checked, so a config of another type
             // throws even when there is nothing to send.
-            EmailChannelConfig emailChConfig = (EmailChannelConfig)ChannelService.GetAgentChannelByType(ChannelType.email);
+            EmailChannelConfig emailChConfig = (EmailChannelConfig)ChannelService.GetAgentChannelByType(ChannelType.Email);
 
             //validate recipients
             if (recipients == null || recipients.Count < 1)

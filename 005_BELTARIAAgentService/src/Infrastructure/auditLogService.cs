@@ -7,7 +7,6 @@ using BELTARIA.Agent.Common.Persisting;
 using BELTARIA.Agent.Common.DataAccessing;
 using BELTARIA.Agent.Service.Business.Session;
 using BELTARIA.Agent.Service.Business.Utilities;
-using BELTARIA.Agent.Service.Infrastructure.Utilities;
 
 namespace BELTARIA.Agent.Service.Infrastructure
 {
@@ -137,7 +136,7 @@ namespace BELTARIA.Agent.Service.Infrastructure
             catch (InvalidConnectionException e)
             {
                 logger.Error("DB connection for [" + e.DbName + "] is broken", e);
-                int errorCode = (int)RemotingEntities.ErrorCode.RepositoryDatabaseBroken;
+                int errorCode = (int)ErrorCode.RepositoryDatabaseBroken;
                 throw new Remoting.RemoteException(errorCode, e.DbName);
             }
             catch (Exception e)
@@ -196,10 +195,10 @@ namespace BELTARIA.Agent.Service.Infrastructure
                     action = "Reject";
                     memo = string.Format("Reject to send result {0} to SAP", result.ID);
                     break;
-                case ResultStatus.Successfully:
+                case ResultStatus.Uploaded:
                     memo = string.Format("Send result {0} to SAP successfully", result.ID);
                     break;
-                case ResultStatus.Failed:
+                case ResultStatus.UploadFailed:
                     memo = string.Format("Failed to send result {0} to SAP", result.ID);
                     break;
                 default: //should never run here
@@ -242,7 +241,7 @@ namespace BELTARIA.Agent.Service.Infrastructure
             logger.Debug(string.Format("Record a backend audit log, Config = {0}, Memo = {1}", configurationName, memo));
             // A failed save is audited as Exceptional and a successful one as Normal; callers
             // cannot choose the type.
-            Log(success ? AuditType.Normal : AuditType.Exceptional, SourceType.Config, configurationName, "Update", memo);
+            Log(success ? AuditType.Information : AuditType.Error, SourceType.Configuration, configurationName, "Update", memo);
         }
 
         /// <summary>

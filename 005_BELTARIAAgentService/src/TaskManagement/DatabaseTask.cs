@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Remoting;
-using BELTARIA.Agent.Remoting.Events;
 using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Service.Business.B1ServerProxy;
 using BELTARIA.Agent.Service.Infrastructure;
@@ -207,13 +206,13 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 {
                     // Runtime properties are set before ExecuteByDatabase so the steps see this
                     // company's values. Each iteration overwrites them.
-                    this.SetTaskRuntimeProperty("this_database_name", ParameterType.SqlString, company.DbName);
-                    this.SetTaskRuntimeProperty("this_database_backup_path", ParameterType.SqlString, company.BackupPath);
+                    this.SetTaskRuntimeProperty("this_database_name", ParameterType.String, company.DbName);
+                    this.SetTaskRuntimeProperty("this_database_backup_path", ParameterType.String, company.BackupPath);
 
                     // The drive is the first character of the path, e.g. "D:\Backup" gives "D". An
                     // empty or null BackupPath falls back to Utility.BackupFolder.
                     string thisDbDriver = !string.IsNullOrEmpty(company.BackupPath) ? company.BackupPath.Substring(0, 1) : Utility.BackupFolder.Substring(0, 1);
-                    this.SetTaskRuntimeProperty("this_database_backup_drive", ParameterType.SqlString, thisDbDriver);
+                    this.SetTaskRuntimeProperty("this_database_backup_drive", ParameterType.String, thisDbDriver);
 
                     TaskReportItem reportItem = ExecuteByDatabase(company.DbName);
                     reportItems.Add(reportItem);

@@ -6,7 +6,6 @@ using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Remoting;
 using BELTARIA.Agent.Service.Business.BackendProxy;
 using BELTARIA.Agent.Service.Infrastructure;
-using BELTARIA.Agent.Service.Monitor;
 
 namespace BELTARIA.Agent.Service.TaskManagement
 {

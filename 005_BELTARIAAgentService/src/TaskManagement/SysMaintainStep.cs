@@ -1,5 +1,4 @@
 using System;
-using BELTARIA.Agent.Common.Utilities.TaskFramework;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Common.Utilities.Threshold;

@@ -189,14 +189,14 @@ namespace BELTARIA.Agent.Service.TaskManagement
 
                     if (report.SuccessCount > 0)
                     {
-                        lastRecordConfig.UploadResultStatus = ResultUploadStatus.UploadSucceeded;
+                        lastRecordConfig.UploadResultStatus = ResultUploadStatus.Successful;
                     }
                     if (report.FailureCount > 0)
                     {
                         // Failure is checked last, so any failed upload marks the record as failed
                         // even when others succeeded. For example, 3 successes and 1 failure give
                         // UploadFailed.
-                        lastRecordConfig.UploadResultStatus = ResultUploadStatus.UploadFailed;
+                        lastRecordConfig.UploadResultStatus = ResultUploadStatus.Failed;
                     }
 
                     logger.Debug("Updating the last activity record...");

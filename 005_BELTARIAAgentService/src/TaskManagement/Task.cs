@@ -238,7 +238,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         protected virtual bool CanSchedule()
         {
             logger.Debug(string.Format("[{0}] Execution mode: {1}.", NameForLogger, taskEntity.ExecutionMode));
-            return taskEntity.ExecutionMode != ExecutionModeType.Manual;
+            return taskEntity.ExecutionMode != ExecutionModeType.ManualOnly;
         }
 
         public override int GetHashCode()
@@ -284,11 +284,11 @@ namespace BELTARIA.Agent.Service.TaskManagement
             {
                 // Runtime properties must exist before SubExecute so steps can resolve them
                 // through GetParameter. Backup/restore tasks get no this_database_name.
-                SetTaskRuntimeProperty("this_entry", ParameterType.VARCHAR, taskExecutionParameters.Entry);
-                SetTaskRuntimeProperty("this_full_backup", ParameterType.BIT, taskExecutionParameters.FullBackup);
-                if (Category != TaskCategory.BackupRestore)
+                SetTaskRuntimeProperty("this_entry", ParameterType.String, taskExecutionParameters.Entry);
+                SetTaskRuntimeProperty("this_full_backup", ParameterType.Boolean, taskExecutionParameters.FullBackup);
+                if (Category != TaskCategory.DBMaintenance)
                 {
-                    SetTaskRuntimeProperty("this_database_name", ParameterType.STRING, taskExecutionParameters.DatabaseName);
+                    SetTaskRuntimeProperty("this_database_name", ParameterType.String, taskExecutionParameters.DatabaseName);
                 }
                 return SubExecute();
             }
@@ -319,7 +319,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         {
             logger.Info(string.Format("[{0}] Checking execution collision...", NameForLogger));
             // If current task is shareable
-            if (this.Entity.Exclusive == ExclusiveMode.Shareable)
+            if (this.Entity.Exclusive == ExclusiveMode.Share)
             {
                 return;
             }
@@ -329,7 +329,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             if (nonShareRuningTaskEntities.Count > 0)
             {
                 //if current task is exclusive
-                if (this.Entity.Exclusive == ExclusiveMode.Exclusive)
+                if (this.Entity.Exclusive == ExclusiveMode.True)
                 {
                     logger.Error(string.Format("[{0}] IGNORED, Exclusive task cannot run when other tasks are running.", NameForLogger));
                     throw (new RemoteException(ServiceErrorCode.CanNotBeExecutedByTime));
@@ -338,7 +338,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 {
                     foreach (TaskEntity item in nonShareRuningTaskEntities)
                     {
-                        if (item.Exclusive == ExclusiveMode.Exclusive)
+                        if (item.Exclusive == ExclusiveMode.True)
                         {
                             logger.Error(string.Format("[{0}] IGNORED,Some exclusive task {1} is running.", NameForLogger, item.Name));
                             throw (new RemoteException(ServiceErrorCode.ExclusiveTaskRunning));
@@ -459,7 +459,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             ResultEntity result = GenerateResultEntity(dbName, executionResult, this.ExecuteResult);
             SaveResultEntity(result);
             // Only AllStepsSucceeded audits as Succeeded. Partial failure counts as Failed.
-            AuditLogService.Instance.LogTaskExecution(executionResult == TaskExecutionResult.AllStepsSucceeded ? AuditType.Succeeded : AuditType.Failed, this.Entity, dtBegin, dtEnd, result, dbName);
+            AuditLogService.Instance.LogTaskExecution(executionResult == TaskExecutionResult.AllStepsSucceeded ? AuditType.Information : AuditType.Error, this.Entity, dtBegin, dtEnd, result, dbName);
             return result;
         }
 
@@ -507,7 +507,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             result.DbName = dbName;
             // Pending is kept under the Manual policy. Any approval value not listed below also
             // leaves it Pending.
-            result.Status = ResultStatus.Pending;
+            result.Status = ResultStatus.New;
             result.Description = string.Format("Task [{0}] finished to execute in database [{1}] on {2}, {3}",
                 Name, dbName, BELTARIABizUtilities.Date2String(DateTime.Now),description);
             result.XmlContent = xmlResult;
@@ -522,10 +522,10 @@ namespace BELTARIA.Agent.Service.TaskManagement
                     result.Status = ResultStatus.Approved;
                     logger.Info(string.Format("[{0}] Task result approved automatically.", NameForLogger));
                     break;
-                case ApprovalType.Manual:
+                case ApprovalType.Mannual:
                     logger.Info(string.Format("[{0}] Task result needs to be approved manually.", NameForLogger));
                     break;
-                case ApprovalType.Never:
+                case ApprovalType.Disabled:
                     result.Status = ResultStatus.Rejected;
                     logger.Info(string.Format("[{0}] Task result rejected automatically.", NameForLogger));
                     break;   
@@ -564,10 +564,10 @@ namespace BELTARIA.Agent.Service.TaskManagement
                         case StepType.Batch:
                             StepList.Add(new BatchStep(this, se));
                             break;
-                        case StepType.SQL:
+                        case StepType.Sql:
                             StepList.Add(new SQLStep(this, se));
                             break;
-                        case StepType.Plugin:
+                        case StepType.Other:
                             if (se.TechType != string.Empty)
                             {
                                 Type t = Type.GetType("BELTARIA.Agent.Service.TaskManagement." + se.TechType, true, true);
@@ -664,7 +664,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                     parameter.Name = propertyName;
                     parameter.Type = paramtype;
                     parameter.UserInterposal = UserInterposalType.Never;
-                    parameter.Visibility = VisibilityType.Show;
+                    parameter.Visibility = VisibilityType.ReadWrite;
                     parameter.Value = value.ToString();
                     runtimeProperties.Add(propertyName, parameter);
                 }

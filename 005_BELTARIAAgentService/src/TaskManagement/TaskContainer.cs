@@ -118,7 +118,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                     // The count is the cache size after appending, not the number just read. On a
                     // first load these two are equal.
                     logger.Info(tasks.Count + " tasks have been loaded from DB");
-                    AuditLogService.Instance.LogSystemOperation(AuditType.Info, "Load tasks",
+                    AuditLogService.Instance.LogSystemOperation(AuditType.Information, "Load tasks",
                         tasks.Count + " tasks have been loaded from DB");
                     LastUpdateSuccess = true;
                     return true;
@@ -172,7 +172,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 {
                     task = t.Entity;
                     if (task.Status == TaskStatus.Active
-                        && task.ExecutionMode == ExecutionModeType.Automatic)
+                        && task.ExecutionMode == ExecutionModeType.AutoManual)
                     {
                         UnscheduleTask(t); 
                     }
@@ -195,7 +195,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 {
                     task = t.Entity;
                     if (task.Status == TaskStatus.Active
-                        && task.ExecutionMode == ExecutionModeType.Automatic)
+                        && task.ExecutionMode == ExecutionModeType.AutoManual)
                     {
                         logger.Debug("Schedule task [" + t.Name + "]");
                         ScheduleTask(t);
@@ -841,7 +841,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 try
                 {
                     dbA.StartTransaction();
-                    AuditLogService.Instance.LogTaskOperation(AuditType.Info, dbA, task.Entity, action);
+                    AuditLogService.Instance.LogTaskOperation(AuditType.Information, dbA, task.Entity, action);
 
                     
                     TaskProvider provider = new TaskProvider(dbA);
@@ -1007,7 +1007,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         /// </summary>
         public bool ActivateTask(Task task)
         {
-            if (task.Status != TaskStatus.Deactivated)
+            if (task.Status != TaskStatus.Inactive)
             {
                 logger.Warning("Invalid task status, cannot be activated, status: " + task.Status);
                 return false;
@@ -1055,7 +1055,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             UnscheduleTask(task);
             try
             {
-                task.Entity.Status = TaskStatus.Deactivated;
+                task.Entity.Status = TaskStatus.Inactive;
                 r &= SaveTask(task, "Deactivate task");
             }
             catch (InvalidConnectionException e)
@@ -1111,7 +1111,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         /// </summary>
         public void ScheduleTask(Task task)
         {
-            if (task.Entity.ExecutionMode != ExecutionModeType.Automatic)
+            if (task.Entity.ExecutionMode != ExecutionModeType.AutoManual)
             {
                 logger.Info(String.Format("Task is not automatic, cannot be scheduled. Task name = {0}", task.Name));
                 return;
@@ -1128,7 +1128,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             {
                 Scheduler.addScheduleTask(task);
                 logger.Info(String.Format("[{0}] Task scheduled.", task.Name));
-                AuditLogService.Instance.LogTaskOperation(AuditType.Info, "Schedule Task",
+                AuditLogService.Instance.LogTaskOperation(AuditType.Information, "Schedule Task",
     String.Format("Successful to Schedule task {0} (GUID={1})", task.Name, task.ReferredTaskID));
             }
             catch (Exception e)
@@ -1147,7 +1147,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         /// </summary>
         public void UnscheduleTask(Task task)
         {
-            if (task.Entity.ExecutionMode != ExecutionModeType.Automatic)
+            if (task.Entity.ExecutionMode != ExecutionModeType.AutoManual)
             {
                 logger.Info(String.Format("Task is not automatic, cannot be unscheduled. Task name = {0}", task.Name));
                 return;
@@ -1164,7 +1164,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             {
                 Scheduler.removeScheduleTask(task);
                 logger.Info(String.Format("[{0}] Task unscheduled.", task.Name));
-                AuditLogService.Instance.LogTaskOperation(AuditType.Info, "Unschedule Task",
+                AuditLogService.Instance.LogTaskOperation(AuditType.Information, "Unschedule Task",
     String.Format("Successful to unschedule task {0} (GUID={1})", task.Name, task.ReferredTaskID));
             }
             catch (Exception e)
@@ -1232,7 +1232,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             }
 
             logger.Info(String.Format("[{0}] Task uninstalled.", task.Name));
-            AuditLogService.Instance.LogTaskOperation(AuditType.Info, "Uninstall Task",
+            AuditLogService.Instance.LogTaskOperation(AuditType.Information, "Uninstall Task",
                 String.Format("Successful to uninstall task {0} (GUID={1})", task.Name, task.ReferredTaskID));
 
             return r;

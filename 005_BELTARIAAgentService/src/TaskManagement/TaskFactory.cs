@@ -31,11 +31,11 @@ namespace BELTARIA.Agent.Service.TaskManagement
             }
             switch (entity.Category)
             {
-                case TaskCategory.DISP:
-                case TaskCategory.RETP:
-                case TaskCategory.PREF:
+                case TaskCategory.DataCollection:
+                case TaskCategory.DBMaintenance:
+                case TaskCategory.Healing:
                     return new DatabaseTask(container, entity);
-                case TaskCategory.INTE:
+                case TaskCategory.System:
                     return new SystemTask(container, entity);
                 // Any other category has no task type and is rejected here.
                 default:

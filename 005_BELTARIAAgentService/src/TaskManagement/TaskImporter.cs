@@ -7,7 +7,6 @@ using System.Collections.Generic;
 
 using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Common.Entities;
-using BELTARIA.Agent.Periphery.B1;   
 using BELTARIA.Agent.Remoting;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Service.Infrastructure;
@@ -79,7 +78,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             catch (FileNotFoundException ex)
             {
                 logger.Error("File not found: " + filePath, ex);
-                AuditLogService.Instance.LogSystemOperation(AuditType.Failure,
+                AuditLogService.Instance.LogSystemOperation(AuditType.Error,
                     "Import Task",
                     string.Format("File not found: {0}", filePath));
                 throw new RemoteException((int)TASK_INFOCODE.BELTARIA_INFO_TASK_IMPORT_FAILED_FILE_NOT_EXIST, filePath);
@@ -152,7 +151,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             catch (XmlException ex)
             {
                 logger.Error("Failed to parse XML.", ex);
-                AuditLogService.Instance.LogSystemOperation(AuditType.Failure,
+                AuditLogService.Instance.LogSystemOperation(AuditType.Error,
                     "Import Task",
                     string.Format("Failed to parse XML: {0}", filePath));
                 throw new RemoteException((int)TASK_INFOCODE.BELTARIA_INFO_TASK_IMPORT_FAILED_XML_FORMAT_INVALID);
@@ -160,7 +159,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             catch (Exception ex)
             {
                 logger.Error("Invalid task xml",ex);
-                AuditLogService.Instance.LogSystemOperation(AuditType.Failure,
+                AuditLogService.Instance.LogSystemOperation(AuditType.Error,
                     "Import Task",
                     string.Format("Invalid task xml: {0}", filePath));
                 throw new RemoteException((int)TASK_INFOCODE.BELTARIA_INFO_TASK_IMPORT_FAILED_XML_FORMAT_INVALID);
@@ -171,7 +170,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             if (taskEntityList.Count < 1)
             {
                 logger.Error("No task node found in XML, or it doesn't match the task schema.");
-                AuditLogService.Instance.LogSystemOperation(AuditType.Failure,
+                AuditLogService.Instance.LogSystemOperation(AuditType.Error,
                     "Import Task",
                     string.Format("No task node found in XML, or it doesn't match the task schema: {0}", filePath));
                 throw new RemoteException((int)TASK_INFOCODE.BELTARIA_INFO_TASK_IMPORT_FAILED_XML_FORMAT_INVALID);
@@ -202,7 +201,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                     // Start a approval workflow for new task if task needs approval and manual approval is not running.
                     TaskMgr.Instance.ApprovalMgmt4NewTask(task, isManualApprStarted);
                     tasks.Add(task);
-                    AuditLogService.Instance.LogSystemOperation(AuditType.Safe,
+                    AuditLogService.Instance.LogSystemOperation(AuditType.Information,
                         "Import Task",
                         string.Format("Task {0} imported successfully", task.Name));
                 }
@@ -212,7 +211,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             catch (Exception ex)
             {
                 logger.Error("Fail to add the task", ex);
-                AuditLogService.Instance.LogSystemOperation(AuditType.Failure,
+                AuditLogService.Instance.LogSystemOperation(AuditType.Error,
                     "Import Task",
                     string.Format("Fail to add the task: {0}", filePath));
                 throw new RemoteException((int)TASK_INFOCODE.BELTARIA_INFO_TASK_IMPORT_FAILED_UNKNOWN_ERROR);
@@ -249,7 +248,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             if (string.IsNullOrEmpty(taskName))
             {
                 logger.Error("Importing task failed: task name is empty");
-                AuditLogService.Instance.LogSystemOperation(AuditType.Failure,
+                AuditLogService.Instance.LogSystemOperation(AuditType.Error,
                     "Import Task",
                     "Importing task failed: task name is empty");
                 throw new RemoteException((int)TASK_INFOCODE.BELTARIA_INFO_TASK_IMPORT_FAILED_NAME_EMPTY);
@@ -262,7 +261,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             {
                 if (-1 != taskName.IndexOf(c))
                 {
-                    AuditLogService.Instance.LogSystemOperation(AuditType.Failure,
+                    AuditLogService.Instance.LogSystemOperation(AuditType.Error,
                     "Import Task",
                     string.Format(@"Failed to import task {0}, name contains illegal characters: {1}", taskName, @":/\""?*<>|"));
                     logger.Error(@"Importing task failed: task name contains illegal characters: :/\""?*<>|");
@@ -356,7 +355,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             // Approving. Outside service mode the Status element is required.
             if (TaskMgr.Instance.InServiceMode)
             {
-                taskEntity.Status = TaskStatus.Approving;
+                taskEntity.Status = TaskStatus.New;
             }
             else
             {

@@ -5,11 +5,8 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using BELTARIA.Agent.Common;
-using BELTARIA.Agent.Common.Storage;
-using BELTARIA.Agent.Common.SMB;
 using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Common.Logging;
-using BELTARIA.Agent.Service.Business.B1ServerWebProxy;
 
 namespace BELTARIA.Agent.Service.Business.B1ServerProxy
 {

@@ -86,7 +86,7 @@ namespace BELTARIA.Agent.Service.Business.Channel
                     success ? "Successful" : "Failed", result.Name, 
                     result.ID, entity.ReferredTaskID);
                 AuditLogService.Instance.LogSystemOperation(
-                        success ? AuditType.Operation : AuditType.Exception,
+                        success ? AuditType.Information : AuditType.Error,
                         "DistributeResult", info);
             }
         }

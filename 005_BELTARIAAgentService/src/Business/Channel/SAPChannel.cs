@@ -56,17 +56,17 @@ namespace BELTARIA.Agent.Service.Business.Channel
 					if (uploadResultSuccessfully)
 					{
 						logger.Info(string.Format("Upload Result {0} of Task {1} Success.", result.ID, taskFullName));
-						mgr.UpdateResultStatus(result, ResultStatus.DISTRIBUTED);
+						mgr.UpdateResultStatus(result, ResultStatus.Uploaded);
 						return new DistributionResult(ChannelType.SAP, DistributionStatus.Distributed);
 					}
 					logger.Error(string.Format("Upload Result {0} of Task {1} failed.", result.ID, taskFullName));
-					mgr.UpdateResultStatus(result, ResultStatus.UPLOAD_FAILED);
+					mgr.UpdateResultStatus(result, ResultStatus.UploadFailed);
 					return new DistributionResult(ChannelType.SAP, DistributionStatus.Failed);
 				}
 				catch
 				{
 					logger.Error(string.Format("Upload Result {0} of Task {1} failed.", result.ID, taskFullName));
-					mgr.UpdateResultStatus(result, ResultStatus.UPLOAD_FAILED);
+					mgr.UpdateResultStatus(result, ResultStatus.UploadFailed);
 					return new DistributionResult(ChannelType.SAP, DistributionStatus.Failed);
 				}
 			}
@@ -77,7 +77,7 @@ namespace BELTARIA.Agent.Service.Business.Channel
 																	 result.Name,
 																	 result.ID,
 																	 task.ReferredTaskID);
-				AuditLogService.Instance.LogSystemOperation(uploadResultSuccessfully ? AuditType.Info : AuditType.Error, "DistributeResult", log);
+				AuditLogService.Instance.LogSystemOperation(uploadResultSuccessfully ? AuditType.Information : AuditType.Error, "DistributeResult", log);
 			}
 		}
 

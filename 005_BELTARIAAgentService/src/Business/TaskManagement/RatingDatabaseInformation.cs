@@ -1,6 +1,4 @@
 using BELTARIA.Agent.Common.Utilities;
-using BELTARIA.Agent.Common.Remoting.DataStructures.Task;
-using BELTARIA.Agent.Common.Remoting.DataStructures.Database;
 
 namespace BELTARIA.Agent.Service.Business.TaskManagement
 {

@@ -97,7 +97,7 @@ namespace BELTARIA.Agent.Service.Business.Threshold
             try
             {
                 TaskEntity taskEntity = TaskMgr.Instance.GetTaskByID(result.TaskID).Entity;
-                AuditLogService.Instance.LogResultDeleteOperation(AuditType.System, taskEntity, result);
+                AuditLogService.Instance.LogResultDeleteOperation(AuditType.Information, taskEntity, result);
             }
             catch (Exception ex)
             {

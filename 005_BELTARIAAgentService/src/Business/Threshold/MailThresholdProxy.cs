@@ -7,7 +7,6 @@ using BELTARIA.Agent.Service.TaskManagement;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Service.Business.Utilities;
 using BELTARIA.Agent.Service.Properties;
-using BELTARIA.Agent.Common.Lang;
 
 namespace BELTARIA.Agent.Service.Business.Threshold
 {

@@ -1,7 +1,6 @@
 using System.Data.SqlClient;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Common.DataAccessing;
-using BELTARIA.Agent.Common.DataAccessing.Entities;
 using BELTARIA.Agent.Service.Business.Session;
 using BELTARIA.Agent.Service.Properties;
 

@@ -4,7 +4,6 @@ using System.Text;
 using System.Xml;
 using BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime;
 using System.Reflection;
-using BELTARIA.Agent.Service.Infrastructure.Database.Persistence;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Service.Properties;

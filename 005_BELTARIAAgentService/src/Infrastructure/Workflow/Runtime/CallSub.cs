@@ -1,13 +1,10 @@
 using System;
 
 using BELTARIA.Agent.Service.Infrastructure.Workflow.Language;
-using BELTARIA.Agent.Common.Utilities.Xml;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Service.TaskManagement;
-using BELTARIA.Agent.Service.Home.Utilities;
 using BELTARIA.Agent.Service.Properties;
 using BELTARIA.Agent.Common.Entities;
-using BELTARIA.Agent.Service.Home.Protocol;
 
 namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime
 {

@@ -1,8 +1,6 @@
 using System;
 using BELTARIA.Agent.Service.Infrastructure.Workflow.Language;
-using BELTARIA.Agent.Service.Infrastructure.Workflow.Language.Expression;
 using BELTARIA.Agent.Common.Entities;
-using BELTARIA.Agent.Common.Communication.API;
 using BELTARIA.Agent.Common.Logging;
 
 namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime

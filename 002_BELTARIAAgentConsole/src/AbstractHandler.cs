@@ -8,7 +8,6 @@ using System.IO;
 using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Remoting;
-using BELTARIA.Agent.Common.Exceptions;
 using System.Runtime.Remoting;
 using System.Windows.Forms;
 using BELTARIA.Agent.Common.Logging;

@@ -1,6 +1,5 @@
 using System;
 using BELTARIA.Agent.Common.Entities;
-using BELTARIA.Agent.Console.Actions;
 
 namespace BELTARIA.Agent.Console
 {

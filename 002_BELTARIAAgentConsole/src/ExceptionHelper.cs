@@ -2,7 +2,6 @@ using System;
 using System.Security.AccessControl;
 using BELTARIA.Agent.Common.Configuration;
 using BELTARIA.Agent.Remoting;
-using BELTARIA.Agent.Common.Security;
 using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Common.Logging;
 

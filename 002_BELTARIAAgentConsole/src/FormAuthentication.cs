@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Common.Utilities;
-using BELTARIA.Agent.Common.Utilities.Security.Cryptographer;
+using static BELTARIA.Agent.Common.Utilities.Security.Cryptographer;
 using BELTARIA.Agent.Console.Controls.Basic;
 using BELTARIA.Agent.Remoting;
 

@@ -14,11 +14,8 @@ using BELTARIA.Agent.Console.Controls.Basic;
 using BELTARIA.Agent.Console.Controls.Config;
 using BELTARIA.Agent.Console.Utilities;
 using BELTARIA.Agent.Common.Logging;
-using BELTARIA.Agent.Common.Channel;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Utilities;
-using BELTARIA.Agent.Common.Exceptions;
-using BELTARIA.Agent.Common.Repository;
 using BELTARIA.Agent.Common.Persisting;
 
 namespace BELTARIA.Agent.Console
@@ -1316,6 +1313,7 @@ namespace BELTARIA.Agent.Console
             resources.ApplyResources(this.ucConnection, "ucConnection");
             this.ucConnection.BackColor = System.Drawing.Color.Transparent;
             this.ucConnection.Name = "ucConnection";
+            this.ucConnection.DbConnectionRefreshed += new System.EventHandler(this.ucConnection_DbConnectionRefreshed);
             // 
             // ucCompany
             // 

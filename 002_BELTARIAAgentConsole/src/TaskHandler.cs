@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data;
 using BELTARIA.Agent.Remoting;
 using System.IO;
-using BELTARIA.Agent.Common.Exceptions;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Common.Utilities;
 

@@ -6,7 +6,6 @@ using System.Runtime.Remoting;
 using BELTARIA.Agent.Remoting;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Console.Utilities;
-using BELTARIA.Agent.Console.Controls.Tree;
 
 namespace BELTARIA.Agent.Console
 {

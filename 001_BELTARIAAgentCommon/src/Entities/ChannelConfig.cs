@@ -73,6 +73,8 @@ namespace BELTARIA.Agent.Common.Entities
             sapChannel.Enabled = bool.Parse(Section["SAP.Enabled"]);
             sapChannel.S_Number = Section["SAP.S_Number"];
             sapChannel.Password = Utilities.Security.Cryptographer.SymmetricCryptographer.Decrypt(Section["SAP.Password"]);
+            // Optional: without the key the built-in backend address is used.
+            sapChannel.URL = Section["SAP.URL"];
             // The finally block runs even if the UserName lookup throws. An empty user name then
             // falls back to S_Number, while any exception is still passed on.
             try

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Console.Controls.Basic;
-using BELTARIA.Agent.Console.Helpers;
 using BELTARIA.Agent.Console.Utilities;
 
 #endregion

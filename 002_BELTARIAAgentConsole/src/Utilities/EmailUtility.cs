@@ -1,6 +1,5 @@
 using System;
 
-using BELTARIA.Agent.Common.Types;
 
 namespace BELTARIA.Agent.Console.Utilities
 {

@@ -48,7 +48,7 @@ namespace BELTARIA.Agent.Service.Infrastructure
             try
             {
                 GeneralNotificationDecorator emailNotification = new GeneralNotificationDecorator(new EmailNotification());
-                emailNotification.Subject = ResourceHelper.Current.FormatResourceString(ServiceResources.Notif_Subject_ExecutionFailed);
+                emailNotification.Subject = string.Format(ResourceHelper.Current.FormatResourceString(ServiceResources.Notif_Subject_ExecutionFailed), taskName);
                 string bodyString = ResourceHelper.Current.FormatResourceString(ServiceResources.Notif_Body_ExecutionFailed);
                 // Fills the body template as {0} task name, {1} current local time as the failure
                 // time, {2} error message, {3} agent log folder.

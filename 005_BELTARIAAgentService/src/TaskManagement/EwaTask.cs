@@ -300,7 +300,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
 
         /// <summary>
         /// An empty database name only logs a warning, because the name is never used below.
-        /// LastEwaSentDate stays as DateTime.MinValue until this task has a completed result.
+        /// LastEwaSentDate stays as DateTime.MinValue until this task has an uploaded result.
         /// </summary>
         public GeneralInfo GetGeneralInfo(String dbName)
         {
@@ -312,7 +312,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             GeneralInfo info = new GeneralInfo();
             try
             {
-                ResultEntity eResultEntity = TaskMgr.Instance.GetLastResultByStatus(this.ID, ResultStatus.Completed);
+                ResultEntity eResultEntity = TaskMgr.Instance.GetLastResultByStatus(this.ID, ResultStatus.Uploaded);
 
                 if (eResultEntity != null)
                 {
@@ -353,7 +353,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         private String beltariaVersion;
         private String schedule;
         private DateTime lastEwaSentDate;
-        private RatingValue rating = RatingValue.Average;
+        private RatingValue rating = RatingValue.Acceptable;
 
         public GeneralInfo()
         {
@@ -453,7 +453,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         private String id;
         private String nameSpace;
         private String version;
-        private RatingValue rating = RatingValue.Average;
+        private RatingValue rating = RatingValue.Acceptable;
 
         public AddOnInfo()
         {
@@ -535,7 +535,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         private String companyVer;
         private String sDKVer;
         private String patchVer;
-        private RatingValue rating = RatingValue.Average;
+        private RatingValue rating = RatingValue.Acceptable;
 
         public B1SoftwareInfo()
         {
@@ -633,7 +633,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
     public class AddOnInfoList
     {
         private List<AddOnInfo> addOnList;
-        private RatingValue rating = RatingValue.Average;
+        private RatingValue rating = RatingValue.Acceptable;
 
         public AddOnInfoList() 
         {
@@ -710,7 +710,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
         private String installNumber;
         private String hardwardKey;
         private String systemNumber;
-        private RatingValue rating = RatingValue.Average;
+        private RatingValue rating = RatingValue.Acceptable;
 
         
         public CustomerInfo() 

@@ -601,8 +601,8 @@ namespace BELTARIA.Agent.Service.TaskManagement
             try
             {
                 ChannelService service = new ChannelService();
-                service.Register(ChannelType.Uperformance);
-                service.Register(ChannelType.eWSP);
+                service.Register(ChannelType.Directory);
+                service.Register(ChannelType.Email);
 
                 ret = service.Distribute(result);
 

@@ -82,7 +82,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 try
                 {
                     // The list is not used; the wait below depends only on LastUpdateSuccess.
-                    IList<TaskEntity> tasks = taskContainer.Tasks;
+                    IList<Task> tasks = taskContainer.Tasks;
                 }
                 catch (Exception ex)
                 {

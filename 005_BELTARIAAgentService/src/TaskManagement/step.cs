@@ -25,8 +25,8 @@ namespace BELTARIA.Agent.Service.TaskManagement
         protected string strXmlStepResult;
 
         /// <summary>
-        /// Stay at MinValue and MaxValue until Run sets them; stepEnd keeps MaxValue if Execute
-        /// throws.
+        /// Stay at MinValue and MaxValue until Run sets them; stepEnd is also taken when the result
+        /// is composed, which Execute does before Run gets back.
         /// </summary>
         private DateTime stepBegin = DateTime.MinValue;
 
@@ -44,6 +44,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
 
         protected StepExecutionResult GetExecutionResult()
         {
+            this.stepEnd = DateTime.Now;
             // Name, group and URL are escaped; strXmlStepResult is inserted as is because it
             // already holds XML.
             string sResult = string.Format(@"

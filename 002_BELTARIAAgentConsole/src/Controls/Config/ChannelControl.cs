@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using BELTARIA.Agent.Console.Utilities;
-using BELTARIA.Agent.Console.Resources;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Logging;
 

@@ -26,31 +26,31 @@ namespace BELTARIA.Agent.Console.Controls.Config
             get
             {
                 List<Language> result = new List<Language>();
-                result.Add(new Language("cs-CZ", Properties.Resources.Language_Text_Czech));
-                result.Add(new Language("da-DK", Properties.Resources.Language_Text_Danish));
-                result.Add(new Language("nl-NL", Properties.Resources.Language_Text_Dutch));
-                result.Add(new Language("fi-FI", Properties.Resources.Language_Text_Finnish));
-                result.Add(new Language("fr-FR", Properties.Resources.Language_Text_French));
-                result.Add(new Language("hu-HU", Properties.Resources.Language_Text_Hungarian));
-                result.Add(new Language("it-IT", Properties.Resources.Language_Text_Italian));
-                result.Add(new Language("nb-NO", Properties.Resources.Language_Text_Norwegian));
-                result.Add(new Language("pl-PL", Properties.Resources.Language_Text_Polish));
-                result.Add(new Language("ru-RU", Properties.Resources.Language_Text_Russian));
-                result.Add(new Language("sk-SK", Properties.Resources.Language_Text_Slovakian));
-                result.Add(new Language("sv-SE", Properties.Resources.Language_Text_Swedish));
-                result.Add(new Language("pt-BR", Properties.Resources.Language_Text_Brazilian));
-                result.Add(new Language("en-GB", Properties.Resources.Language_Text_EnglishUK));
-                result.Add(new Language("en-US", Properties.Resources.Language_Text_EnglishUS));
-                result.Add(new Language("zh-CN", Properties.Resources.Language_Text_ChineseCN));
-                result.Add(new Language("zh-TW", Properties.Resources.Language_Text_ChineseTW));
-                result.Add(new Language("de-DE", Properties.Resources.Language_Text_German));
-                result.Add(new Language("el-GR", Properties.Resources.Language_Text_Greek));
-                result.Add(new Language("he-IL", Properties.Resources.Language_Text_Hebrew));
-                result.Add(new Language("ja-JP", Properties.Resources.Language_Text_Japanese));
-                result.Add(new Language("ko-KR", Properties.Resources.Language_Text_Korean));
-                result.Add(new Language("es-CO", Properties.Resources.Language_Text_SpanishLatin));
-                result.Add(new Language("es-ES", Properties.Resources.Language_Text_Spanish));
-                result.Add(new Language("pt-PT", Properties.Resources.Language_Text_Portuguese));
+                result.Add(new Language("cs-CZ", GeneralResources.Language_Text_Czech));
+                result.Add(new Language("da-DK", GeneralResources.Language_Text_Danish));
+                result.Add(new Language("nl-NL", GeneralResources.Language_Text_Dutch));
+                result.Add(new Language("fi-FI", GeneralResources.Language_Text_Finnish));
+                result.Add(new Language("fr-FR", GeneralResources.Language_Text_French));
+                result.Add(new Language("hu-HU", GeneralResources.Language_Text_Hungarian));
+                result.Add(new Language("it-IT", GeneralResources.Language_Text_Italian));
+                result.Add(new Language("nb-NO", GeneralResources.Language_Text_Norwegian));
+                result.Add(new Language("pl-PL", GeneralResources.Language_Text_Polish));
+                result.Add(new Language("ru-RU", GeneralResources.Language_Text_Russian));
+                result.Add(new Language("sk-SK", GeneralResources.Language_Text_Slovakian));
+                result.Add(new Language("sv-SE", GeneralResources.Language_Text_Swedish));
+                result.Add(new Language("pt-BR", GeneralResources.Language_Text_Brazilian));
+                result.Add(new Language("en-GB", GeneralResources.Language_Text_EnglishUK));
+                result.Add(new Language("en-US", GeneralResources.Language_Text_EnglishUS));
+                result.Add(new Language("zh-CN", GeneralResources.Language_Text_ChineseCN));
+                result.Add(new Language("zh-TW", GeneralResources.Language_Text_ChineseTW));
+                result.Add(new Language("de-DE", GeneralResources.Language_Text_German));
+                result.Add(new Language("el-GR", GeneralResources.Language_Text_Greek));
+                result.Add(new Language("he-IL", GeneralResources.Language_Text_Hebrew));
+                result.Add(new Language("ja-JP", GeneralResources.Language_Text_Japanese));
+                result.Add(new Language("ko-KR", GeneralResources.Language_Text_Korean));
+                result.Add(new Language("es-CO", GeneralResources.Language_Text_SpanishLatin));
+                result.Add(new Language("es-ES", GeneralResources.Language_Text_Spanish));
+                result.Add(new Language("pt-PT", GeneralResources.Language_Text_Portuguese));
                 return result;
             }
         }

@@ -30,7 +30,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             operationSystem = "Windows";
             osVersion = String.Empty;
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -154,7 +154,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
         {
             hardwareInfoList = new List<HardwareInfo>();
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -230,7 +230,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             freeSpace = -1;
             freeSpacePerc = -1;
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -341,7 +341,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
         {
             diskSpaceInfoList = new List<DiskSpaceInfo>();
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -411,7 +411,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             dbVersion = String.Empty;
             isSupported = true;
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
 
         public RatingValue Rating
         {
@@ -516,7 +516,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             logSize = 0;
             reoveryModel = "SIMPLE";
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -531,10 +531,10 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
 
         /// <summary>
         /// Controls whether DbBasicInfoList adds an extra Message element after this database's
-        /// row. WARNING and ERROR each select a different message text, and any other value adds
+        /// row. Acceptable and Poor each select a different message text, and any other value adds
         /// nothing.
         /// </summary>
-        private RatingValue expressMessageType = RatingValue.OK;
+        private RatingValue expressMessageType = RatingValue.Excellent;
         public RatingValue ExpressMessageType
         {
             get
@@ -644,7 +644,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             xmlBody += xmlItemTemplateString;
             xmlBody = string.Format(xmlBody, "Database Full Path", Utility.ConvertXmlEntity(DbPath));
             xmlBody += xmlItemTemplateString;
-            // Sizes are labelled in MB. DbBasicInfoList divides DbSize by 1024 for the ERROR
+            // Sizes are labelled in MB. DbBasicInfoList divides DbSize by 1024 for the Poor
             // message, so DbSize must be given in MB.
             xmlBody = string.Format(xmlBody, "Database Size [MB]", DbSize);
             xmlBody += xmlItemTemplateString;
@@ -672,7 +672,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
         {
             dbBasicInfoList = new List<DbBasicInfo>();
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -727,9 +727,9 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
                 DbBasicInfo db = this.dbBasicInfoList[i];
                 xmlRow = string.Format(xmlRow, i, db.ToXml());
                 // The Message element is appended after the closing Row tag, so it sits between
-                // rows inside Result rather than inside its own row. A WARNING message takes the
+                // rows inside Result rather than inside its own row. An Acceptable message takes the
                 // database name and the short server version.
-                if (db.ExpressMessageType == RatingValue.WARNING)
+                if (db.ExpressMessageType == RatingValue.Acceptable)
                 {
                     xmlRow += string.Format("<Message>{0}</Message>",
                                             Utility.ConvertXmlEntity(
@@ -741,10 +741,10 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
                                                 )
                                             ); ;
                 }
-                // An ERROR message also takes the size converted from MB to GB and rounded to two
+                // A Poor message also takes the size converted from MB to GB and rounded to two
                 // decimals. For example, 3584 MB gives 3.5 and 1000 MB gives 0.98. Both message
                 // texts are entity-escaped because they contain the database name.
-                if (db.ExpressMessageType == RatingValue.ERROR)
+                if (db.ExpressMessageType == RatingValue.Poor)
                 {
                     xmlRow += string.Format("<Message>{0}</Message>",
                                             Utility.ConvertXmlEntity(
@@ -787,7 +787,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             startDate = String.Empty;
             finishDate = String.Empty;
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -857,7 +857,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
         {
             dbBackupInfoList = new List<DbBackupInfo>();
         }
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -963,7 +963,7 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
         /// Rating is held here but never written by ToXml. Callers must place it in a Result
         /// element themselves.
         /// </summary>
-        private RatingValue rating = RatingValue.OK;
+        private RatingValue rating = RatingValue.Excellent;
         public RatingValue Rating
         {
             get
@@ -1045,6 +1045,546 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             xmlBody += xmlItemTemplateString;
             xmlBody = string.Format(xmlBody, "Exchange Rate Posting", Utility.ConvertXmlEntity(RateBase));
             return xmlBody;
+        }
+    }
+
+    #endregion
+    #region BusiSettingFromOADM ##################################
+
+    /// <summary>
+    /// Company administration settings from OADM. Like BusiSettingFromCINF, ToXml writes only the
+    /// columns and each flag as "True" or "False".
+    /// </summary>
+    public class BusiSettingFromOADM
+    {
+        private RatingValue rating = RatingValue.Excellent;
+        public RatingValue Rating
+        {
+            get
+            {
+                return rating;
+            }
+            set
+            {
+                rating = value;
+            }
+        }
+
+        private string compType;
+
+        public string CompType
+        {
+            get { return compType; }
+            set { compType = value; }
+        }
+
+        private string mainCurncy;
+
+        public string MainCurncy
+        {
+            get { return mainCurncy; }
+            set { mainCurncy = value; }
+        }
+
+        private string sysCurrncy;
+
+        public string SysCurrncy
+        {
+            get { return sysCurrncy; }
+            set { sysCurrncy = value; }
+        }
+
+        private string country;
+
+        public string Country
+        {
+            get { return country; }
+            set { country = value; }
+        }
+
+        private string invntSystm;
+
+        public string InvntSystm
+        {
+            get { return invntSystm; }
+            set { invntSystm = value; }
+        }
+
+        private bool priceSys;
+
+        public bool PriceSys
+        {
+            get { return priceSys; }
+            set { priceSys = value; }
+        }
+
+        private string costPrcLst;
+
+        public string CostPrcLst
+        {
+            get { return costPrcLst; }
+            set { costPrcLst = value; }
+        }
+
+        private bool grossBySal;
+
+        public bool GrossBySal
+        {
+            get { return grossBySal; }
+            set { grossBySal = value; }
+        }
+
+        private string roundMthd;
+
+        public string RoundMthd
+        {
+            get { return roundMthd; }
+            set { roundMthd = value; }
+        }
+
+        private string sumDec;
+
+        public string SumDec
+        {
+            get { return sumDec; }
+            set { sumDec = value; }
+        }
+
+        private string priceDec;
+
+        public string PriceDec
+        {
+            get { return priceDec; }
+            set { priceDec = value; }
+        }
+
+        private string rateDec;
+
+        public string RateDec
+        {
+            get { return rateDec; }
+            set { rateDec = value; }
+        }
+
+        private string qtyDec;
+
+        public string QtyDec
+        {
+            get { return qtyDec; }
+            set { qtyDec = value; }
+        }
+
+        private string percentDec;
+
+        public string PercentDec
+        {
+            get { return percentDec; }
+            set { percentDec = value; }
+        }
+
+        private string measureDec;
+
+        public string MeasureDec
+        {
+            get { return measureDec; }
+            set { measureDec = value; }
+        }
+
+        private string decSep;
+
+        public string DecSep
+        {
+            get { return decSep; }
+            set { decSep = value; }
+        }
+
+        private bool sHandleWT;
+
+        public bool SHandleWT
+        {
+            get { return sHandleWT; }
+            set { sHandleWT = value; }
+        }
+
+        private string sDfltWT;
+
+        public string SDfltWT
+        {
+            get { return sDfltWT; }
+            set { sDfltWT = value; }
+        }
+
+        private string niNum;
+
+        public string NiNum
+        {
+            get { return niNum; }
+            set { niNum = value; }
+        }
+
+        private string expireDate;
+
+        public string ExpireDate
+        {
+            get { return expireDate; }
+            set { expireDate = value; }
+        }
+
+        private string crtfcateNO;
+
+        public string CrtfcateNO
+        {
+            get { return crtfcateNO; }
+            set { crtfcateNO = value; }
+        }
+
+        private bool pHandleWT;
+
+        public bool PHandleWT
+        {
+            get { return pHandleWT; }
+            set { pHandleWT = value; }
+        }
+
+        private string pDfltWT;
+
+        public string PDfltWT
+        {
+            get { return pDfltWT; }
+            set { pDfltWT = value; }
+        }
+        const string xmlItemTemplateString = @"
+<Column Name=""{0}"" Type=""nvarchar"">{1}</Column>";
+        public string ToXml()
+        {
+            string xmlBody = xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Company Type", Utility.ConvertXmlEntity(CompType));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Local Currency", Utility.ConvertXmlEntity(MainCurncy));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "System Currency", Utility.ConvertXmlEntity(SysCurrncy));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Country", Utility.ConvertXmlEntity(Country));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Inventory Valuation Method", Utility.ConvertXmlEntity(InvntSystm));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Price System", PriceSys);
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Cost Price List", Utility.ConvertXmlEntity(CostPrcLst));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Gross Profit by Sales Price", GrossBySal);
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Rounding Method", Utility.ConvertXmlEntity(RoundMthd));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Decimals: Amounts", Utility.ConvertXmlEntity(SumDec));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Decimals: Prices", Utility.ConvertXmlEntity(PriceDec));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Decimals: Rates", Utility.ConvertXmlEntity(RateDec));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Decimals: Quantities", Utility.ConvertXmlEntity(QtyDec));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Decimals: Percentages", Utility.ConvertXmlEntity(PercentDec));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Decimals: Units", Utility.ConvertXmlEntity(MeasureDec));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Decimal Separator", Utility.ConvertXmlEntity(DecSep));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Sales: Withholding Tax", SHandleWT);
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Sales: Default Withholding Tax Code", Utility.ConvertXmlEntity(SDfltWT));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "NI Number", Utility.ConvertXmlEntity(NiNum));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Certificate Expiry Date", Utility.ConvertXmlEntity(ExpireDate));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Certificate Number", Utility.ConvertXmlEntity(CrtfcateNO));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Purchasing: Withholding Tax", PHandleWT);
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Purchasing: Default Withholding Tax Code", Utility.ConvertXmlEntity(PDfltWT));
+            return xmlBody;
+        }
+    }
+
+    #endregion
+    #region BusiSettingFromOACP ##################################
+
+    /// <summary>
+    /// Default G/L accounts from the newest OACP row. ToXml writes only the columns.
+    /// </summary>
+    public class BusiSettingFromOACP
+    {
+        private RatingValue rating = RatingValue.Excellent;
+        public RatingValue Rating
+        {
+            get
+            {
+                return rating;
+            }
+            set
+            {
+                rating = value;
+            }
+        }
+
+        private string dpmSalAct;
+
+        public string DpmSalAct
+        {
+            get { return dpmSalAct; }
+            set { dpmSalAct = value; }
+        }
+
+        private string dfltIncom;
+
+        public string DfltIncom
+        {
+            get { return dfltIncom; }
+            set { dfltIncom = value; }
+        }
+
+        private string forgnIncm;
+
+        public string ForgnIncm
+        {
+            get { return forgnIncm; }
+            set { forgnIncm = value; }
+        }
+
+        private string eCIncome;
+
+        public string ECIncome
+        {
+            get { return eCIncome; }
+            set { eCIncome = value; }
+        }
+
+        private string saleVatOff;
+
+        public string SaleVatOff
+        {
+            get { return saleVatOff; }
+            set { saleVatOff = value; }
+        }
+
+        private string dfltExpn;
+
+        public string DfltExpn
+        {
+            get { return dfltExpn; }
+            set { dfltExpn = value; }
+        }
+
+        private string forgnExpn;
+
+        public string ForgnExpn
+        {
+            get { return forgnExpn; }
+            set { forgnExpn = value; }
+        }
+
+        private string eCExepnses;
+
+        public string ECExepnses
+        {
+            get { return eCExepnses; }
+            set { eCExepnses = value; }
+        }
+
+        private string dpmPurAct;
+
+        public string DpmPurAct
+        {
+            get { return dpmPurAct; }
+            set { dpmPurAct = value; }
+        }
+
+        private string expVarAct;
+
+        public string ExpVarAct
+        {
+            get { return expVarAct; }
+            set { expVarAct = value; }
+        }
+
+        private string purcVatOff;
+
+        public string PurcVatOff
+        {
+            get { return purcVatOff; }
+            set { purcVatOff = value; }
+        }
+
+        private string comissAct;
+
+        public string ComissAct
+        {
+            get { return comissAct; }
+            set { comissAct = value; }
+        }
+        const string xmlItemTemplateString = @"
+<Column Name=""{0}"" Type=""nvarchar"">{1}</Column>";
+        public string ToXml()
+        {
+            string xmlBody = xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Down Payment Clearing Account (Sales)", Utility.ConvertXmlEntity(DpmSalAct));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Domestic Revenue Account", Utility.ConvertXmlEntity(DfltIncom));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Foreign Revenue Account", Utility.ConvertXmlEntity(ForgnIncm));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "EU Revenue Account", Utility.ConvertXmlEntity(ECIncome));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Sales Tax Account", Utility.ConvertXmlEntity(SaleVatOff));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Domestic Expense Account", Utility.ConvertXmlEntity(DfltExpn));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Foreign Expense Account", Utility.ConvertXmlEntity(ForgnExpn));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "EU Expense Account", Utility.ConvertXmlEntity(ECExepnses));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Down Payment Clearing Account (Purchasing)", Utility.ConvertXmlEntity(DpmPurAct));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Variance Account", Utility.ConvertXmlEntity(ExpVarAct));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Purchase Tax Account", Utility.ConvertXmlEntity(PurcVatOff));
+            xmlBody += xmlItemTemplateString;
+            xmlBody = string.Format(xmlBody, "Commission Account", Utility.ConvertXmlEntity(ComissAct));
+            return xmlBody;
+        }
+    }
+
+    #endregion
+    #region BusiSettingInfo ##################################
+
+    /// <summary>
+    /// The business settings of one company from CINF, OADM and OACP, written as one Result with a
+    /// single row holding the columns of each part. A part that is null is left out.
+    /// </summary>
+    public class BusiSettingInfo
+    {
+        private RatingValue rating = RatingValue.Excellent;
+        public RatingValue Rating
+        {
+            get
+            {
+                return rating;
+            }
+            set
+            {
+                rating = value;
+            }
+        }
+
+        private BusiSettingFromCINF bsCINF;
+
+        public BusiSettingFromCINF BsCINF
+        {
+            get { return bsCINF; }
+            set { bsCINF = value; }
+        }
+
+        private BusiSettingFromOADM bsOADM;
+
+        public BusiSettingFromOADM BsOADM
+        {
+            get { return bsOADM; }
+            set { bsOADM = value; }
+        }
+
+        private BusiSettingFromOACP bsOACP;
+
+        public BusiSettingFromOACP BsOACP
+        {
+            get { return bsOACP; }
+            set { bsOACP = value; }
+        }
+
+        const string xmlTemplate = @"
+<Result Status=""{0}"" Rating=""{1}"" Type=""Data"">    
+	{2}
+</Result>";
+        const string rowTemplateInt = @"
+<Row Id=""{0}"">    
+	{1}
+</Row>";
+
+        public string ToXml()
+        {
+            string xmlColumns = string.Empty;
+            if (BsCINF != null)
+            {
+                xmlColumns += BsCINF.ToXml();
+            }
+            if (BsOADM != null)
+            {
+                xmlColumns += BsOADM.ToXml();
+            }
+            if (BsOACP != null)
+            {
+                xmlColumns += BsOACP.ToXml();
+            }
+            string xmlRow = string.Format(rowTemplateInt, "0", xmlColumns);
+            return string.Format(xmlTemplate, "Successful", RatingString.Convert(this.Rating), xmlRow);
+        }
+    }
+
+    #endregion
+    #region ReportAdjustmentInfo ##################################
+
+    /// <summary>
+    /// The fixed table of report adjustments: one row for each of the sixteen checks of the report,
+    /// with the five columns titled Task_EWA_Adjustment_Title_1..5 and filled from
+    /// Task_EWA_Adjustment_Row{n}_{1..5}.
+    /// </summary>
+    public class ReportAdjustmentInfo
+    {
+        const int ROW_COUNT = 16;
+        const int COLUMN_COUNT = 5;
+
+        private RatingValue rating = RatingValue.Excellent;
+        public RatingValue Rating
+        {
+            get
+            {
+                return rating;
+            }
+            set
+            {
+                rating = value;
+            }
+        }
+
+        const string xmlTemplate = @"
+<Result Status=""{0}"" Rating=""{1}"" Type=""Data"">    
+	{2}
+</Result>";
+        const string rowTemplateInt = @"
+<Row Id=""{0}"">    
+	{1}
+</Row>";
+        const string xmlItemTemplateString = @"
+<Column Name=""{0}"" Type=""nvarchar"">{1}</Column>";
+
+        public string ToXml()
+        {
+            System.Resources.ResourceManager resources = BELTARIA.Agent.Service.Properties.BELTARIAAgentService.ResourceManager;
+            System.Globalization.CultureInfo culture = BELTARIA.Agent.Service.Properties.BELTARIAAgentService.Culture;
+
+            string xmlRow = string.Empty;
+            for (int row = 1; row <= ROW_COUNT; row++)
+            {
+                string xmlBody = string.Empty;
+                for (int column = 1; column <= COLUMN_COUNT; column++)
+                {
+                    xmlBody += string.Format(xmlItemTemplateString,
+                        Utility.ConvertXmlEntity(resources.GetString("Task_EWA_Adjustment_Title_" + column, culture)),
+                        Utility.ConvertXmlEntity(resources.GetString(string.Format("Task_EWA_Adjustment_Row{0}_{1}", row, column), culture)));
+                }
+                xmlRow += string.Format(rowTemplateInt, row - 1, xmlBody);
+            }
+            return string.Format(xmlTemplate, "Successful", RatingString.Convert(this.Rating), xmlRow);
         }
     }
 

@@ -1522,7 +1522,7 @@ GROUP BY T0.VersionNum order by StartDate DESC
         /// Get database type.
         /// </summary>
         /// <returns>database type</returns>
-        private static DbServerType GetDBType()
+        internal static DbServerType GetDBType()
         {
             ConfigProvider<DbConnectionConfig> provider = new ConfigProvider<DbConnectionConfig>();
             DbConnectionConfig config = provider.GetConfig();

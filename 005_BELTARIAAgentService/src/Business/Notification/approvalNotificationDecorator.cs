@@ -41,7 +41,7 @@ namespace BELTARIA.Agent.Service.Business.Notification
 
         public override void Notify()
         {
-            if (approvalType != ApprovalType.None)
+            if (approvalType != ApprovalType.Mannual)
             {
                 LogManager.Logger.Info("The approval notification is disabled. No approval notification will be sent.");
                 return;

@@ -12,7 +12,7 @@ namespace BELTARIA.Agent.Service.Business.TaskManagement
         /// </summary>
         public RatingValue RatingStepB1Information()
         {
-            return RatingValue.Good;
+            return RatingValue.Excellent;
         }
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace BELTARIA.Agent.Service.Business.TaskManagement
         /// </summary>
         public RatingValue RatingStepAddonInformation()
         {
-            return RatingValue.Good;
+            return RatingValue.Excellent;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace BELTARIA.Agent.Service.Business.TaskManagement
         /// </summary>
         public RatingValue RatingStepCustomerInformation()
         {
-            return RatingValue.Good;
+            return RatingValue.Excellent;
         }
 
     }

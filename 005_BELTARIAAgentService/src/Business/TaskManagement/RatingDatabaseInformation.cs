@@ -13,12 +13,12 @@ namespace BELTARIA.Agent.Service.Business.TaskManagement
         /// </summary>
         public RatingValue RatingStepDatabaseReleaseInformation()
         {
-            return RatingValue.Good;
+            return RatingValue.Excellent;
         }
 
         public RatingValue RatingStepDatabaseSettingsInformation()
         {
-            return RatingValue.Good;
+            return RatingValue.Excellent;
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace BELTARIA.Agent.Service.Business.TaskManagement
         /// </summary>
         public RatingValue RatingStepCompanyDatabaseStatistic()
         {
-            return RatingValue.Good;
+            return RatingValue.Excellent;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace BELTARIA.Agent.Service.Business.TaskManagement
         /// </summary>
         public RatingValue RatingStepGeneralInformation()
         {
-            return RatingValue.Good;
+            return RatingValue.Excellent;
         }
     }
 }

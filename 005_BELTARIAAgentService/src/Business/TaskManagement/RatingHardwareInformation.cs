@@ -7,18 +7,18 @@ using BELTARIA.Agent.Common.Logging;
 namespace BELTARIA.Agent.Service.Business.TaskManagement
 {
 	/// <summary>
-	/// Both steps always return RatingValue.OK; neither reads any hardware or disk data.
+	/// Both steps always return RatingValue.Excellent; neither reads any hardware or disk data.
 	/// </summary>
 	public class RatingHardwareInformation : RatingGroup
 	{
 		public RatingValue RatingStepHardwareInformation()
 		{			
-			return RatingValue.OK;
+			return RatingValue.Excellent;
 		}
 
 		public RatingValue RatingStepDiskspaceInformation()
 		{
-			return RatingValue.OK;
+			return RatingValue.Excellent;
 		}
 	}
 }

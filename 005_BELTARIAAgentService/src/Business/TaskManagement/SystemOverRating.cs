@@ -6,7 +6,7 @@ namespace BELTARIA.Agent.Service.Business.TaskManagement {
     /// </summary>
     public abstract class RatingGroup
     {
-        private RatingValue rating = RatingValue.Good;
+        private RatingValue rating = RatingValue.Excellent;
         private string groupName;
 
         public string GroupName

@@ -51,7 +51,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
             if (result == null)
             {
                 LogManager.Logger.Error(String.Format("Can not find Load type for element {0}",element));
-                throw new WFLanguageException(BELTARIAAgentService.WF_Language_LoadCannotFindLoadType, element);
+                throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_LoadCannotFindLoadType, element);
             }
             return result;
         }

@@ -59,7 +59,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
             if (!xmlNode.HasChildNodes)
             {
                 LogManager.Logger.Error(string.Format("Load loop Error: No statements under loop", ""));
-                throw new WFLanguageException(BELTARIAAgentService.WF_Language_LoopHasnotStatement);
+                throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_LoopHasnotStatement);
                 
             }
 

@@ -39,7 +39,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
                 this.ErrorHandler.HandlerName == xmlNode.Name)
             {
                 LogManager.Logger.Error(string.Format("Workflow can not handle error by itself"));
-                throw new WFLanguageException(BELTARIAAgentService.WF_Language_SubCannotHandleErrorBySelf, xmlNode.Name);
+                throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_SubCannotHandleErrorBySelf, xmlNode.Name);
             }
 
             // Statements are kept in document order, so ToXML writes them back in the same order.

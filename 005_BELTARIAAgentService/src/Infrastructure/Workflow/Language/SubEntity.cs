@@ -32,7 +32,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
             if (ErrorHandler !=null && ErrorHandler.ErrorHandlerType == OnErrorCallType.CallSub && ErrorHandler.HandlerName == this.Name)
             {
                 LogManager.Logger.Error(string.Format("Workflow can not handle error by itself {0}", this.Name));
-                throw new WFLanguageException(BELTARIAAgentService.WF_Language_SubCannotHandleErrorBySelf,this.Name);
+                throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_SubCannotHandleErrorBySelf,this.Name);
             }
 
             // Every child node goes through GenerateLoadable by its node name, so a comment

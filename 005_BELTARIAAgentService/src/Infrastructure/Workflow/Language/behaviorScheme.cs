@@ -78,7 +78,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
                 if (nodeStep != null)
                 {
                     LogManager.Logger.Error(string.Format("onerror-sub can not coexist with onerror-step {0}/{1}", node.Name, target));
-                    throw new WFLanguageException(BELTARIAAgentService.WF_Language_OnErrorSubCoExistWithOnErrorStep, node.Name, target);
+                    throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_OnErrorSubCoExistWithOnErrorStep, node.Name, target);
                 }
                 oee = new OnErrorEntity();
                 oee.ErrorHandlerType = OnErrorCallType.CallSub;
@@ -223,7 +223,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
             {
                 if (NeedInitializeParaL || NeedInitializeParaR)
                 {
-                    throw new WFLanguageException(BELTARIAAgentService.WF_Language_FunParameterNeedInit);
+                    throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_FunParameterNeedInit);
                 }
 
                 // If either side is "true" or "false" in any case, both sides must parse as
@@ -245,7 +245,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
                     else
                     {
                         LogManager.Logger.Error(string.Format("Perform function: Unknown function {0}", operant));
-                        throw new WFLanguageException(BELTARIAAgentService.WF_Language_FunUnkowFunctionName, operant);
+                        throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_FunUnkowFunctionName, operant);
                     }
                 }
                 else if (IsString(ParaL) || IsString(ParaR))
@@ -263,7 +263,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
                     else
                     {
                         LogManager.Logger.Error(string.Format("Perform function: Unknown function {0}", operant));
-                        throw new WFLanguageException(BELTARIAAgentService.WF_Language_FunUnkowFunctionName, operant);
+                        throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_FunUnkowFunctionName, operant);
                     }
                 }
                 else
@@ -291,7 +291,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
                     else
                     {
                         LogManager.Logger.Error(string.Format("Perform function: Unknown function {0}", operant));
-                        throw new WFLanguageException(BELTARIAAgentService.WF_Language_FunUnkowFunctionName, operant);
+                        throw new WFLanguageException(Properties.BELTARIAAgentService.WF_Language_FunUnkowFunctionName, operant);
                     }
                 }
             }

@@ -53,7 +53,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime
                     error = string.Format("{0}<-{1}", error, name);
                 }
                 context.HasHalt = true;
-                context.Exception = new WFRuntimeException(BELTARIAAgentService.WF_Runtime_EndlessCircleError,
+                context.Exception = new WFRuntimeException(Properties.BELTARIAAgentService.WF_Runtime_EndlessCircleError,
                  error,context.Profile);
                 LogManager.Logger.Error(string.Format("Perform sub {0}: endless circle exist.{1}",
                     callEntity.CallName, error));

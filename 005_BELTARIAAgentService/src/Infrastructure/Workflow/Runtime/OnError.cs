@@ -26,7 +26,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime
                 LogManager.Logger.Error(string.Format("Can not find step:{0} in workflow of {1}",
                     onError.HandlerName, context.Profile));
                 context.HasHalt = true;
-                context.Exception = new WFRuntimeException(BELTARIAAgentService.WF_Runtime_CannotFindStep, onError.HandlerName, context.Profile);
+                context.Exception = new WFRuntimeException(Properties.BELTARIAAgentService.WF_Runtime_CannotFindStep, onError.HandlerName, context.Profile);
                 // The cause is stored in context.Exception before throwing. Callers must read the
                 // context, because the thrown exception carries no message.
                 throw new Exception();

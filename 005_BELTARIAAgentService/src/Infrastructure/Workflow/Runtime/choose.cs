@@ -54,7 +54,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime
                             //raise a exception
                             context.HasHalt = true;
                             context.Exception = new WFRuntimeException(
-                                BELTARIAAgentService.WF_Runtime_CannotFindParameter,
+                                Properties.BELTARIAAgentService.WF_Runtime_CannotFindParameter,
                                 func.ParaL,
                                 context.Profile);
                             return xmlExecutionResult;
@@ -73,7 +73,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime
                             LogManager.Logger.Error(string.Format("Can not find parameter {0} in workflow of {1}", func.ParaR, context.Profile));
                             context.HasHalt = true;
                             context.Exception = new WFRuntimeException(
-                                BELTARIAAgentService.WF_Runtime_CannotFindParameter,
+                                Properties.BELTARIAAgentService.WF_Runtime_CannotFindParameter,
                                 func.ParaR,
                                 context.Profile);
                             return xmlExecutionResult;

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using BELTARIA.Agent.Common.Utilities.Security;
+using BELTARIA.Agent.Service.Setup;
+
+namespace BELTARIA.Agent.Setup.Example
+{
+    /// <summary>
+    /// Does the installer's part of the agent's setup with the Setup helpers:
+    ///   Setup.Example.exe &lt;service Config folder&gt; &lt;licence file&gt;   (repository password on stdin)
+    /// 1. checks the SAP Business One licence file (LicenseFile) and writes its path into the
+    ///    B1Server config;
+    /// 2. writes the repository password, encrypted for this machine as the config loader expects
+    ///    it, into the dbConnection section of BELTARIA.Agent.Common.System.config.
+    /// DBChecker (OLE DB) and BELTARIAService (cmd.exe, sc, net) are left out: Mono has neither.
+    /// </summary>
+    class Program
+    {
+        private const string PropertyPath = "/configuration/BELTARIAConfiguration/{0}/propertyList/property";
+
+        static int Main(string[] args)
+        {
+            if (args.Length != 2)
+            {
+                Console.WriteLine("Usage: Setup.Example.exe <service Config folder> <licence file>  (repository password on stdin)");
+                return 2;
+            }
+
+            string configFolder = args[0];
+            string systemConfig = Path.Combine(configFolder, "BELTARIA.Agent.Common.System.config");
+            string b1ServerConfig = Path.Combine(configFolder, "BELTARIA.Agent.Service.Config.B1Server.config");
+            ConfigFile configFile = new ConfigFile();
+
+            LicenseFile licenseFile = new LicenseFile();
+            string licence = args[1];
+            if (licenseFile.ValidateFile(licence) != 0)
+            {
+                Console.WriteLine("Invalid SAP Business One licence file: " + licence);
+                return 1;
+            }
+            configFile.WriteConfig(b1ServerConfig, string.Format(PropertyPath, "b1ServerConfig"), "LicenseFilePath", Path.GetFullPath(licence));
+            Console.WriteLine("Licence file checked: " + licence);
+
+            string password = Console.In.ReadLine() ?? string.Empty;
+            string dbPath = string.Format(PropertyPath, "dbConnection");
+            configFile.WriteConfig(systemConfig, dbPath, "Password", Cryptographer.SymmetricCryptographer.Encrypt(password));
+            Console.WriteLine("Repository password written to " + systemConfig);
+            return 0;
+        }
+    }
+}

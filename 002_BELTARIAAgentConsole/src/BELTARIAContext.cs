@@ -140,7 +140,7 @@ namespace BELTARIA.Agent.Console
             if (!File.Exists(filePath))
             {
                 LogManager.Logger.Warning("Help document not found: " + filePath);
-                MessageHelper.ShowError(GeneralResources.System_Error_HelpNotFound);
+                MessageHelper.ShowError(string.Format(GeneralResources.System_Error_HelpNotFound, filePath));
                 return;
             }
             try
@@ -150,7 +150,7 @@ namespace BELTARIA.Agent.Console
             catch (Exception ex)
             {
                 LogManager.Logger.Warning("Open help document failed: " + filePath, ex);
-                MessageHelper.ShowError(GeneralResources.System_Error_HelpNotFound);
+                MessageHelper.ShowError(string.Format(GeneralResources.System_Error_HelpNotFound, filePath));
             }
         }
     }

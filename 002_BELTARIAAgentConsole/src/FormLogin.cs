@@ -50,10 +50,15 @@ namespace BELTARIA.Agent.Console
         }
 
         /// <summary>
-        /// Clears the password and the failed count and shows the window again, e.g. after logout.
+        /// Clears the password and the failed count and shows the window again after logout.
         /// </summary>
         public void ResetForm()
         {
+            // On exit the console logs out after this window has already been closed.
+            if (IsDisposed)
+            {
+                return;
+            }
             txtPassword.Text = "";
             retryCount = 0;
             ShowWindow();

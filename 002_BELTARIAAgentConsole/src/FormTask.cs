@@ -106,7 +106,7 @@ namespace BELTARIA.Agent.Console
         {
             switch (mode)
             {
-                case ExecutionModeType.AutomaticManual:
+                case ExecutionModeType.AutoManual:
                     return GeneralResources.Task_ExecutionMode_AutoManual;
                 case ExecutionModeType.ManualOnly:
                     return GeneralResources.Task_ExecutionMode_ManualOnly;
@@ -119,9 +119,9 @@ namespace BELTARIA.Agent.Console
         {
             switch (exclusiveMode)
             {
-                case ExclusiveMode.Yes:
+                case ExclusiveMode.True:
                     return GeneralResources.Task_Exclusive_True;
-                case ExclusiveMode.No:
+                case ExclusiveMode.False:
                     return GeneralResources.Task_Exclusive_False;
                 case ExclusiveMode.Share:
                     return GeneralResources.Task_Exclusive_Share;
@@ -219,7 +219,7 @@ namespace BELTARIA.Agent.Console
             return curTask != null &&
                 curTask.Status != TaskStatus.Uninstalled &&
                 curTask.ExecutionMode != ExecutionModeType.ManualOnly &&
-                curTask.Schedule.RecurrenceType != RecurrenceType.Immediate;
+                curTask.Schedule.RecurrenceType != RecurrenceType.Disabled;
         }
 
         private bool IsParametersPageVisible()
@@ -230,7 +230,7 @@ namespace BELTARIA.Agent.Console
             {
                 var count = 0;
                 foreach (var parameter in curTask.Parameters)
-                    if (parameter.Visibility != VisibilityType.Hidden)
+                    if (parameter.Visibility != VisibilityType.Invisible)
                         count++;
                 return count > 0;
             }
@@ -310,7 +310,7 @@ namespace BELTARIA.Agent.Console
             var uninstallEnabled = true;
             var saveEnabled = true;
 
-            if (curTask.Category == TaskCategory.Automatic)
+            if (curTask.Category == TaskCategory.System)
             {
                 uninstallEnabled = rejectEnabled = false;
             }
@@ -344,7 +344,7 @@ namespace BELTARIA.Agent.Console
                 // An inactive Automatic task can still be run. Other categories cannot be run
                 // until they are activated.
                 case TaskStatus.Inactive:
-                    if (curTask.Category != TaskCategory.Automatic)
+                    if (curTask.Category != TaskCategory.System)
                         runEnabled = false;
                     activateVisible = true;
                     rejectEnabled = false;
@@ -442,7 +442,7 @@ namespace BELTARIA.Agent.Console
                 {
                     foreach (ParameterEntity param in curTask.Parameters)
                     {
-                        if (param.Visibility != VisibilityType.Hidden)
+                        if (param.Visibility != VisibilityType.Invisible)
                         {
                             configExists = true;
                             break;
@@ -529,7 +529,7 @@ namespace BELTARIA.Agent.Console
 
             // Answering No here stops the save before anything is persisted. By then the in-memory
             // channel list has already been replaced.
-            if (emailChannel != null && emailChannel.Level == ChannelLevelType.Task)
+            if (emailChannel != null && emailChannel.Level == ChannelLevelType.Custom)
             {
                 var config = ConfigService.ChannelConfig;
                 if (config.EmailChannel.Recipients.Count == 0)

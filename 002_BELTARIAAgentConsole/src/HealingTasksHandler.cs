@@ -163,7 +163,7 @@ namespace BELTARIA.Agent.Console
                     { 
                         case RatingValue.Poor:
                             return Resources.RatingPoor;
-                        case RatingValue.Good:
+                        case RatingValue.Acceptable:
                             return Resources.RatingGood;
                         case RatingValue.Excellent:
                             return Resources.RatingExellent;

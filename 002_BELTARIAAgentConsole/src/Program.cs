@@ -62,9 +62,9 @@ namespace BELTARIA.Agent.Console
 
             // Creates the tray icon and its menu; the console itself stays hidden until logon.
             MainConsole console = MainConsole.Instance;
-            // Exit from the tray before the console was ever shown disposes it without FormClosed.
-            console.Disposed += delegate { Application.Exit(); };
-
+            // With its window created, Exit from the tray closes the console through FormClosed
+            // (which ends the program) even before the console was ever shown.
+            IntPtr handle = console.Handle;
             LogManager.Logger.Info("Console started");
             Application.Run(FormLogin.Instance);
         }

@@ -194,11 +194,11 @@ namespace BELTARIA.Agent.Console
             switch (filterType)
             {
                 case TaskResultFilterType.All:
-                    return new ResultStatus[] { ResultStatus.New, ResultStatus.Confirmed, ResultStatus.Rejected, ResultStatus.Uploaded, ResultStatus.UploadFailed };
+                    return new ResultStatus[] { ResultStatus.New, ResultStatus.Approved, ResultStatus.Rejected, ResultStatus.Uploaded, ResultStatus.UploadFailed };
                 case TaskResultFilterType.ToBeConfirmed:
                     return new ResultStatus[] { ResultStatus.New };
                 case TaskResultFilterType.Outbox:
-                    return new ResultStatus[] { ResultStatus.Confirmed, ResultStatus.UploadFailed };
+                    return new ResultStatus[] { ResultStatus.Approved, ResultStatus.UploadFailed };
                 case TaskResultFilterType.Rejected:
                     return new ResultStatus[] { ResultStatus.Rejected };
                 case TaskResultFilterType.Uploaded:
@@ -279,7 +279,7 @@ namespace BELTARIA.Agent.Console
             try
             {
                 count.ToBeconfirmed = taskService.GetResultCountByStatus(ResultStatus.New);
-                count.Confirmed = taskService.GetResultCountByStatus(ResultStatus.Confirmed);
+                count.Confirmed = taskService.GetResultCountByStatus(ResultStatus.Approved);
                 count.Rejected = taskService.GetResultCountByStatus(ResultStatus.Rejected);
                 count.Uploaded = taskService.GetResultCountByStatus(ResultStatus.Uploaded);
                 count.UploadFailed = taskService.GetResultCountByStatus(ResultStatus.UploadFailed);

@@ -73,7 +73,7 @@ namespace BELTARIA.Agent.Console
             // A restore task skips the enabled-company check, because restoring may be what
             // creates or fills the databases; every other category needs at least one enabled
             // company.
-            if (task.Category != TaskCategory.RestoreData && !CheckCompanyConfig()) return;
+            if (task.Category != TaskCategory.Healing && !CheckCompanyConfig()) return;
             // Only the task whose guid matches the context's restore guid asks for confirmation,
             // so a restore task with a different guid runs without this prompt.
             if (taskGuid == BELTARIAContext.Instance.RestoreTaskGuid && !ConfirmInCompanies()) return;

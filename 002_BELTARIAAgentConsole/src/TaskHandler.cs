@@ -24,7 +24,7 @@ namespace BELTARIA.Agent.Console
             get { return filterByStatus; }
             set { filterByStatus = value; }
         }
-        private TaskStatus currentTaskStatus = TaskStatus.Incoming;
+        private TaskStatus currentTaskStatus = TaskStatus.New;
 
         public TaskStatus CurrentTaskStatus
         {
@@ -160,7 +160,7 @@ namespace BELTARIA.Agent.Console
             {
                 case TaskStatus.Active: return GeneralResources.Task_Status_Active;
                 case TaskStatus.Inactive: return GeneralResources.Task_Status_Inactive;
-                case TaskStatus.Incoming: return GeneralResources.Task_Status_Incoming;
+                case TaskStatus.New: return GeneralResources.Task_Status_Incoming;
                 case TaskStatus.Rejected: return GeneralResources.Task_Status_Rejected;
                 case TaskStatus.Uninstalled: return GeneralResources.Task_Status_Uninstalled;
                 default: return "";
@@ -195,7 +195,7 @@ namespace BELTARIA.Agent.Console
                     return;
                 }
 
-                count.Incoming = taskService.GetTasksCountByStatus(TaskStatus.Incoming);
+                count.Incoming = taskService.GetTasksCountByStatus(TaskStatus.New);
                 count.Active = taskService.GetTasksCountByStatus(TaskStatus.Active);
                 count.Inactive = taskService.GetTasksCountByStatus(TaskStatus.Inactive);
                 count.Rejected = taskService.GetTasksCountByStatus(TaskStatus.Rejected);
@@ -325,10 +325,10 @@ namespace BELTARIA.Agent.Console
         /// </summary>
         private bool CheckVersion(VerionComparision version, string guid)
         {
-            if (version == VerionComparision.EqualVersion || version == VerionComparision.LowerVersion)
+            if (version == VerionComparision.Equal || version == VerionComparision.Lower)
             {
                 string strMessage = "";
-                if (version == VerionComparision.EqualVersion)
+                if (version == VerionComparision.Equal)
                 {
                     strMessage = string.Format(GeneralResources.Task_Info_TaskAlreadyExist, guid);
                 }
@@ -344,7 +344,7 @@ namespace BELTARIA.Agent.Console
                 }
             }
 
-            if (version == VerionComparision.HigherVersion)
+            if (version == VerionComparision.Higher)
             {
                 string strMessage = string.Format(GeneralResources.Task_Error_HigherVersionExist, guid);
                 MessageHelper.ShowError(strMessage);

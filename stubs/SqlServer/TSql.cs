@@ -290,7 +290,7 @@ namespace BELTARIA.Agent.Stubs.SqlServer
                 Tok next = i + 1 < toks.Count ? toks[i + 1] : null;
 
                 // table hints: WITH (NOLOCK) and (NOLOCK)
-                if (t.IsOp("(") && next != null && next.Kind == TokKind.Word && IsHint(next.Text) && i > 0 && !toks[i - 1].IsOp("(") && !(toks[i - 1].Kind == TokKind.Word && IsFunctionLike(toks[i - 1])))
+                if (t.IsOp("(") && next != null && next.Kind == TokKind.Word && IsHint(next.Text))
                 {
                     int close = Close(toks, i);
                     int from = i > 0 && toks[i - 1].Is("WITH") ? i - 1 : i;
@@ -417,7 +417,6 @@ namespace BELTARIA.Agent.Stubs.SqlServer
             "NOLOCK", "READUNCOMMITTED", "READCOMMITTED", "ROWLOCK", "UPDLOCK", "HOLDLOCK", "TABLOCK", "TABLOCKX", "PAGLOCK", "READPAST", "XLOCK", "NOWAIT", "SERIALIZABLE", "REPEATABLEREAD"
         };
         static bool IsHint(string word) { return Hints.Contains(word); }
-        static bool IsFunctionLike(Tok t) { return !(t.Is("WITH") || t.Is("FROM") || t.Is("JOIN") || t.Is("AS")) && false; }
 
         static void MoveTopToLimit(List<Tok> toks, int top)
         {

@@ -189,26 +189,49 @@ namespace BELTARIA.Agent.Stubs.SqlServer
             {
                 w.Write((uint)0);          // user type
                 w.Write((ushort)0x0001);   // nullable
-                switch (c.Type)
-                {
-                    case SqlType.Int: w.Write((byte)0x26); w.Write((byte)4); break;
-                    case SqlType.BigInt: w.Write((byte)0x26); w.Write((byte)8); break;
-                    case SqlType.SmallInt: w.Write((byte)0x26); w.Write((byte)2); break;
-                    case SqlType.TinyInt: w.Write((byte)0x26); w.Write((byte)1); break;
-                    case SqlType.Bit: w.Write((byte)0x68); w.Write((byte)1); break;
-                    case SqlType.Float: w.Write((byte)0x6D); w.Write((byte)8); break;
-                    case SqlType.Decimal: w.Write((byte)0x6A); w.Write((byte)17); w.Write((byte)38); w.Write(c.Scale); break;
-                    case SqlType.DateTime: w.Write((byte)0x6F); w.Write((byte)8); break;
-                    case SqlType.NVarChar: w.Write((byte)0xE7); w.Write((ushort)(c.Max ? 0xFFFF : 8000)); w.Write(Collation); break;
-                    case SqlType.VarBinary: w.Write((byte)0xA5); w.Write((ushort)(c.Max ? 0xFFFF : 8000)); break;
-                }
+                TypeInfo(c);
                 BVarChar(c.Name);
+            }
+        }
+
+        /// <summary>RETURNVALUE: the value of an output parameter.</summary>
+        public void ReturnValue(ushort ordinal, Column c, object value)
+        {
+            w.Write((byte)0xAC);
+            w.Write(ordinal);
+            BVarChar(c.Name);
+            w.Write((byte)0x01);       // output parameter
+            w.Write((uint)0);
+            w.Write((ushort)0x0001);
+            TypeInfo(c);
+            Values(new List<Column> { c }, new[] { value });
+        }
+
+        void TypeInfo(Column c)
+        {
+            switch (c.Type)
+            {
+                case SqlType.Int: w.Write((byte)0x26); w.Write((byte)4); break;
+                case SqlType.BigInt: w.Write((byte)0x26); w.Write((byte)8); break;
+                case SqlType.SmallInt: w.Write((byte)0x26); w.Write((byte)2); break;
+                case SqlType.TinyInt: w.Write((byte)0x26); w.Write((byte)1); break;
+                case SqlType.Bit: w.Write((byte)0x68); w.Write((byte)1); break;
+                case SqlType.Float: w.Write((byte)0x6D); w.Write((byte)8); break;
+                case SqlType.Decimal: w.Write((byte)0x6A); w.Write((byte)17); w.Write((byte)38); w.Write(c.Scale); break;
+                case SqlType.DateTime: w.Write((byte)0x6F); w.Write((byte)8); break;
+                case SqlType.NVarChar: w.Write((byte)0xE7); w.Write((ushort)(c.Max ? 0xFFFF : 8000)); w.Write(Collation); break;
+                case SqlType.VarBinary: w.Write((byte)0xA5); w.Write((ushort)(c.Max ? 0xFFFF : 8000)); break;
             }
         }
 
         public void Row(List<Column> columns, object[] values)
         {
             w.Write((byte)0xD1);
+            Values(columns, values);
+        }
+
+        void Values(List<Column> columns, object[] values)
+        {
             for (int i = 0; i < columns.Count; i++)
             {
                 Column c = columns[i];

@@ -1,7 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
 using System.Text.RegularExpressions;
+using System.Xml;
 using BELTARIA.Agent.Common.Entities;
+using BELTARIA.Agent.Common.Logging;
+using BELTARIA.Agent.Common.Persisting;
+using BELTARIA.Agent.Common.Utilities;
+using BELTARIA.Agent.Remoting;
 using BELTARIA.Agent.Service.Infrastructure.Workflow;
 using BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime;
 using BELTARIA.Agent.Service.TaskManagement;
@@ -15,6 +22,11 @@ namespace BELTARIA.Agent.Tests.Service
     /// </summary>
     public class WorkflowTests
     {
+        public WorkflowTests()
+        {
+            LogManager.Initialize();
+        }
+
         private class ProbeStep : Step
         {
             private bool fail;
@@ -158,6 +170,186 @@ namespace BELTARIA.Agent.Tests.Service
             context = Run(@"<Workflow><Main><call-step name=""A""/><call-step name=""B""/></Main></Workflow>", "a", out stepsRun, "!A", "B");
             Assert.Equal(new[] { "A" }, stepsRun);
             Assert.IsType<StepException>(context.Exception);
+        }
+    }
+
+    /// <summary>
+    /// A task run through TaskMgr on the SQL Server stand-in: imported from a task file, approved,
+    /// executed in a company database; its result saved and reported.
+    /// </summary>
+    [Collection("SqlServer")]
+    public class WorkflowTaskRunTests : IDisposable
+    {
+        private const string CompanyDb = "SBODEMO_WF";
+
+        private readonly SqlServerFixture fixture;
+        private readonly B1ServerConfig previousB1Config;
+
+        public WorkflowTaskRunTests(SqlServerFixture fixture)
+        {
+            this.fixture = fixture;
+            Utility.ConfigurationFolder = fixture.ConfigFolder;
+
+            if (!DatabaseExists("SBO-COMMON"))
+            {
+                fixture.Execute("master", "CREATE DATABASE [SBO-COMMON]");
+                fixture.Execute("SBO-COMMON", "CREATE TABLE SRGC (dbName nvarchar(100), cmpName nvarchar(100), versStr nvarchar(20))");
+            }
+            if (!DatabaseExists(CompanyDb))
+            {
+                fixture.Execute("master", "CREATE DATABASE [" + CompanyDb + "]");
+                // A company database: CINF and OADM (SBO-COMMON's company list reads them), and the
+                // business partners the task reads.
+                fixture.Execute(CompanyDb, "CREATE TABLE CINF (Version nvarchar(20))\nGO\n"
+                    + "INSERT INTO CINF (Version) VALUES ('880001')\nGO\n"
+                    + "CREATE TABLE OADM (CompnyName nvarchar(100))\nGO\n"
+                    + "INSERT INTO OADM (CompnyName) VALUES ('Workflow Demo')\nGO\n"
+                    + "CREATE TABLE OCRD (CardCode nvarchar(15), CardName nvarchar(100))\nGO\n"
+                    + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C20000', 'Maxi-Teq')\nGO\n"
+                    + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C30000', 'Microchips')\nGO\n"
+                    + "CREATE TABLE WFLOG (Note nvarchar(100))");
+            }
+
+            // The result carries the system number of the SAP Business One licence file.
+            ConfigProvider<B1ServerConfig> provider = new ConfigProvider<B1ServerConfig>();
+            previousB1Config = provider.GetConfig();
+            string licence = Path.Combine(fixture.ConfigFolder, "b1-licence.txt");
+            File.WriteAllText(licence, "INSTNO=0123456789\r\nSYSTEM-NR=000000000312345678\r\n");
+            B1ServerConfig config = provider.GetConfig();
+            config.LicenseFilePath = licence;
+            provider.SetConfig(config);
+        }
+
+        public void Dispose()
+        {
+            new ConfigProvider<B1ServerConfig>().SetConfig(previousB1Config);
+        }
+
+        private bool DatabaseExists(string database)
+        {
+            try
+            {
+                using (SqlConnection connection = new SqlConnection(fixture.ConnectionString(database)))
+                {
+                    connection.Open();
+                    return true;
+                }
+            }
+            catch (SqlException)
+            {
+                return false;
+            }
+        }
+
+        private int Scalar(string database, string sql)
+        {
+            using (SqlConnection connection = new SqlConnection(fixture.ConnectionString(database)))
+            {
+                connection.Open();
+                using (SqlCommand command = new SqlCommand(sql, connection))
+                {
+                    return Convert.ToInt32(command.ExecuteScalar());
+                }
+            }
+        }
+
+        /// <summary>
+        /// A task file as the backend sends it: the checksum processing instruction over the
+        /// Definition element.
+        /// </summary>
+        private string WriteTaskFile(string guid, string steps, string workflow)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(@"<Definition schema-version=""2.0""><Tasks><Task>
+  <General>
+    <GUID>" + guid + @"</GUID>
+    <Name>Workflow " + guid + @"</Name>
+    <Category>DataCollection</Category>
+    <Priority>Medium</Priority>
+    <Exclusive>Share</Exclusive>
+    <ExecutionMode>ManualOnly</ExecutionMode>
+    <PublishDate>2024-03-04</PublishDate>
+    <Status>Inactive</Status>
+    <TechnicalType>Sql</TechnicalType>
+    <Version>1</Version>
+    <Description>Reads the business partners</Description>
+    <Document></Document>
+  </General>
+  <Validity>
+    <B1Version><Version From="""" To="""" /></B1Version>
+    <CmpDbVersion><Version From=""880000"" To=""889999"" /></CmpDbVersion>
+    <EWAVersion><Version From=""200000"" To=""299999"" /></EWAVersion>
+  </Validity>
+  <Parameters>
+    <Parameter><Name>mode</Name><Type>String</Type><Value>list</Value></Parameter>
+  </Parameters>
+  <Steps>" + steps + @"</Steps>
+  " + workflow + @"
+</Task></Tasks></Definition>");
+            doc.InsertBefore(doc.CreateProcessingInstruction("checksum",
+                TaskValidator.Current.GenerateChecksum(doc.DocumentElement.OuterXml)), doc.DocumentElement);
+            string path = Path.Combine(fixture.ConfigFolder, guid + ".xml");
+            doc.Save(path);
+            return path;
+        }
+
+        private TaskReportItem ImportApproveAndRun(string guid, string steps, string workflow)
+        {
+            string path = WriteTaskFile(guid, steps, workflow);
+            Assert.Single(TaskMgr.Instance.ValidateTasks(path, true));
+            Assert.Single(TaskMgr.Instance.ImportTasks(path, true, true));
+            Assert.True(TaskMgr.Instance.ApproveTask(guid));
+
+            TaskExecutionParameters parameters = new TaskExecutionParameters();
+            parameters.DatabaseName = CompanyDb;
+            CompanyBasedReport report = (CompanyBasedReport)TaskMgr.Instance.ExecuteTask(guid, parameters);
+            TaskReportItem item = Assert.Single(report.Items);
+            Assert.Equal(CompanyDb, item.Target);
+            return item;
+        }
+
+        [Fact]
+        public void TaskRunSavesAndReportsWhatItsQueryReturned()
+        {
+            TaskReportItem item = ImportApproveAndRun("WFRUN00001",
+                @"<Step Type=""Sql"" TechType=""QuerySql"" Name=""Customers""><Content>SELECT CardCode, CardName FROM OCRD ORDER BY CardCode</Content></Step>
+    <Step Type=""Sql"" TechType=""QuerySql"" Name=""Count""><Content>SELECT COUNT(*) AS Customers FROM OCRD</Content></Step>",
+                @"<Workflow><Main><choose>
+    <when test=""Equals(${mode}, list)""><call-step name=""Customers""/></when>
+    <otherwise><call-step name=""Count""/></otherwise>
+  </choose></Main></Workflow>");
+
+            Assert.Equal(TaskExecutionResult.Success, item.Result);
+            Task task = TaskMgr.Instance.GetTaskByGUID("WFRUN00001");
+            ResultEntity result = TaskMgr.Instance.GetLatestResultByTaskID(task.ID);
+            Assert.Equal(item.ResultEntity.ID, result.ID);
+            Assert.Contains("All steps succeeded", result.Description);
+            Assert.Contains("Result=\"Succeeded\"", result.XmlContent);
+            Assert.Contains("<Step Name=\"Customers\"", result.XmlContent);
+            Assert.DoesNotContain("<Step Name=\"Count\"", result.XmlContent);
+            Assert.Contains(">Maxi-Teq</Column>", result.XmlContent);
+            Assert.Contains(">C30000</Column>", result.XmlContent);
+
+            string html = TaskMgr.Instance.GetResultByPath(result).ToString();
+            Assert.Contains("Maxi-Teq", html);
+            Assert.Contains("Microchips", html);
+        }
+
+        [Fact]
+        public void FailingSqlStepRunsItsOnErrorStepAndFailsTheResult()
+        {
+            int logged = Scalar(CompanyDb, "SELECT COUNT(*) FROM WFLOG");
+            TaskReportItem item = ImportApproveAndRun("WFRUN00002",
+                @"<Step Type=""Sql"" TechType=""QuerySql"" Name=""Broken""><Content>SELECT Nothing FROM NoSuchTable</Content></Step>
+    <Step Type=""Sql"" TechType=""NonQuerySql"" Name=""Cleanup""><Content>INSERT INTO WFLOG (Note) VALUES ('cleanup ran')</Content></Step>",
+                @"<Workflow><Main><call-step name=""Broken"" onerror-step=""Cleanup""/></Main></Workflow>");
+
+            Assert.Equal(TaskExecutionResult.Error, item.Result);
+            Assert.Equal(logged + 1, Scalar(CompanyDb, "SELECT COUNT(*) FROM WFLOG"));
+            ResultEntity result = item.ResultEntity;
+            Assert.Contains("Result=\"Failed\"", result.XmlContent);
+            Assert.Contains("NoSuchTable", result.XmlContent);
+            Assert.Contains("<Step Name=\"Cleanup\"", result.XmlContent);
         }
     }
 }

@@ -115,6 +115,29 @@ namespace BELTARIA.Agent.Common.Configuration
             get { return ConfigurationElementCollectionType.AddRemoveClearMap; }
         }
 
+        /// <summary>
+        /// Mono's ConfigurationElementCollection copies and writes only the items, not the
+        /// collection's own attributes, so a saved group would lose its name: keep and write it.
+        /// </summary>
+        protected override void Unmerge(ConfigurationElement sourceElement, ConfigurationElement parentElement, ConfigurationSaveMode saveMode)
+        {
+            base.Unmerge(sourceElement, parentElement, saveMode);
+            PropertyCollection source = sourceElement as PropertyCollection;
+            if (source != null && string.IsNullOrEmpty(Name))
+            {
+                Name = source.Name;
+            }
+        }
+
+        protected override bool SerializeElement(System.Xml.XmlWriter writer, bool serializeCollectionKey)
+        {
+            if (writer != null && !serializeCollectionKey && Type.GetType("Mono.Runtime") != null)
+            {
+                writer.WriteAttributeString("name", Name);
+            }
+            return base.SerializeElement(writer, serializeCollectionKey);
+        }
+
         public PropertyElement this[int index]
         {
             set

@@ -238,7 +238,7 @@ namespace BELTARIA.Agent.Console.Controls
                     // Uploaded and any status not listed here leave only View.
                     switch (result.Status)
                     {
-                        case ResultStatus.Created:
+                        case ResultStatus.New:
                             confirm = true;
                             reject = true;
                             break;
@@ -337,7 +337,7 @@ namespace BELTARIA.Agent.Console.Controls
         {
             switch (resultStatus)
             {
-                case ResultStatus.Created:
+                case ResultStatus.New:
                     return GeneralResources.ResultStatus_New;
                 case ResultStatus.Approved:
                     return GeneralResources.ResultStatus_Approved;

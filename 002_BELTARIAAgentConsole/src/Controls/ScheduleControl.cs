@@ -57,7 +57,7 @@ namespace BELTARIA.Agent.Console.Controls
 			// 1 and Saturday is 7.
 			weekDayBoxes.AddRange(new[] { chkSunday, chkMonday, chkTuesday, chkWednesday, chkThursday, chkFriday, chkSaturday });
 
-			recurrButtons.Add(RecurrenceType.Once, rdoNone);
+			recurrButtons.Add(RecurrenceType.None, rdoNone);
 			recurrButtons.Add(RecurrenceType.Hourly, rdoHourly);
 			recurrButtons.Add(RecurrenceType.Daily, rdoDaily);
 			recurrButtons.Add(RecurrenceType.Weekly, rdoWeekly);
@@ -109,7 +109,7 @@ namespace BELTARIA.Agent.Console.Controls
 
 			// UnSchedule has no radio button in recurrButtons, so returning here avoids a failed
 			// dictionary lookup and leaves the designer default of rdoNone checked.
-			if (schedule.RecurrenceType == RecurrenceType.UnSchedule)
+			if (schedule.RecurrenceType == RecurrenceType.Disabled)
 			{
 				return;
 			}
@@ -154,7 +154,7 @@ namespace BELTARIA.Agent.Console.Controls
 			// If none is checked, RecurrenceType keeps its old value.
 			if (rdoNone.Checked)
 			{
-				schedule.RecurrenceType = RecurrenceType.Once;
+				schedule.RecurrenceType = RecurrenceType.None;
 			}
 
 			if (rdoHourly.Checked)
@@ -251,10 +251,10 @@ namespace BELTARIA.Agent.Console.Controls
 			}
 
 			//check recurrence type
-			RecurrenceType recurrType = RecurrenceType.Once;
+			RecurrenceType recurrType = RecurrenceType.None;
 			if (rdoNone.Checked)
 			{
-				recurrType = RecurrenceType.Once;
+				recurrType = RecurrenceType.None;
 			}
 			if (rdoHourly.Checked)
 			{

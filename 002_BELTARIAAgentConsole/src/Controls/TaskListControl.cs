@@ -564,19 +564,19 @@ namespace BELTARIA.Agent.Console.Controls
 
                 // Every category except CompliancePrivate counts as public; private tasks never
                 // get Approve, Reject or Uninstall, only Activate, Deactivate and View.
-                bool isPublicTask = (task.Category != TaskCategory.CompliancePrivate);
+                bool isPublicTask = (task.Category != TaskCategory.System);
 
                 // Unknown statuses fall to the default branch, leaving only View available.
                 switch (task.Status)
                 {
-                    case TaskStatus.Publish:
+                    case TaskStatus.New:
                         btnApprove = isPublicTask;
                         btnReject = isPublicTask;
                         btnActivate = false;
                         btnInactivate = false;
                         btnUninstall = false;
                         break;
-                    case TaskStatus.Approved:
+                    case TaskStatus.Active:
                         btnApprove = false;
                         btnReject = isPublicTask;
                         btnActivate = false;
@@ -590,14 +590,14 @@ namespace BELTARIA.Agent.Console.Controls
                         btnInactivate = false;
                         btnUninstall = isPublicTask;
                         break;
-                    case TaskStatus.Active:
+                    case TaskStatus.Rejected:
                         btnApprove = isPublicTask;
                         btnReject = false;
                         btnActivate = false;
                         btnInactivate = false;
                         btnUninstall = isPublicTask;
                         break;
-                    case TaskStatus.Uninstall:
+                    case TaskStatus.Uninstalled:
                         btnApprove = false;
                         btnReject = false;
                         btnActivate = false;
@@ -627,7 +627,7 @@ namespace BELTARIA.Agent.Console.Controls
                 // Activate and Deactivate share Approve's location, so each may appear only in a
                 // status where Approve is off: Deactivate only when Approved, Activate only when
                 // Inactive.
-                if (task.Status == TaskStatus.Approved)
+                if (task.Status == TaskStatus.Active)
                 {
                     taskApprove = false;
                     taskActivate = false;

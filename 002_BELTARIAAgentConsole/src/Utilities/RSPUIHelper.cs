@@ -77,7 +77,7 @@ namespace BELTARIA.Agent.Console.Utilities
                     {
                         // One parameter with any visibility other than None is enough to ask for a
                         // review; a null parameter list means no review.
-                        if (param.Visibility != VisibilityType.None)
+                        if (param.Visibility != VisibilityType.Invisible)
                         {
                             hasPersistedParam = true;
                             break;

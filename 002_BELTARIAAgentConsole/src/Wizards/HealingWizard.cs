@@ -311,7 +311,7 @@ namespace BELTARIA.Agent.Console.Wizards
 
                         // Only the first report item decides success or failure. Any further items
                         // are ignored.
-                        TaskReportItem item = companyReport.Items[0];
+                        BELTARIA.Agent.Remoting.TaskReportItem item = companyReport.Items[0];
                         if (item.Result == TaskExecutionResult.SUCCESS)
                         {
                             // 触发Task成功完成事件

@@ -185,8 +185,8 @@ namespace BELTARIA.Agent.Common.Persisting
 		public bool Save(T entity)
 		{
 			// An entity that is neither new nor dirty is not written at all and counts as a
-			// successful save.
-			if (!entity.IsNew && !entity.IsDirty)
+			// successful save. One whose ID was reset to 0 (its row deleted) is written again.
+			if (!entity.IsNew && !entity.IsDirty && entity.ID > 0)
 			{
 				EntityProvider<T>.logger.Debug("Entity is not new or modified, ignore it:\n" + entity);
 				return true;
@@ -338,13 +338,17 @@ namespace BELTARIA.Agent.Common.Persisting
 			{
 				throw new PersistException("Failed to query the count, SQL Script is \n" + text);
 			}
-			// An empty result set is reported as a count of 0.
-			if (!queryDataResult.Reader.Read())
+			// The reader is closed before returning, so the connection can run the next command.
+			using (IDataReader reader = queryDataResult.Reader)
 			{
-				return 0;
+				// An empty result set is reported as a count of 0.
+				if (!reader.Read())
+				{
+					return 0;
+				}
+				// The count column must come back as a 32-bit int, or the cast throws.
+				return (int)reader[mapper.CountFieldName];
 			}
-			// The count column must come back as a 32-bit int, or the cast throws.
-			return (int)queryDataResult.Reader[mapper.CountFieldName];
 		}
 
 		public int GetEntityCount()

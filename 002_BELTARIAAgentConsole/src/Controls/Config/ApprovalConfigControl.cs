@@ -42,9 +42,9 @@ namespace BELTARIA.Agent.Console.Controls.Config
     /// </summary>
     public void Reset()
     {
-      this.approvalNewTask.Value = ApprovalType.None;
-      this.approvalTaskUpdate.Value = ApprovalType.None;
-      this.approvalResultUpload.Value = ApprovalType.None;
+      this.approvalNewTask.Value = ApprovalType.Mannual;
+      this.approvalTaskUpdate.Value = ApprovalType.Mannual;
+      this.approvalResultUpload.Value = ApprovalType.Mannual;
     }
 
     protected override void DataToControl()
@@ -189,21 +189,21 @@ namespace BELTARIA.Agent.Console.Controls.Config
 			resources.ApplyResources(this.approvalResultUpload, "approvalResultUpload");
 			this.approvalResultUpload.BackColor = System.Drawing.Color.Transparent;
 			this.approvalResultUpload.Name = "approvalResultUpload";
-			this.approvalResultUpload.Value = BELTARIA.Agent.Common.Entities.ApprovalType.Email;
+			this.approvalResultUpload.Value = BELTARIA.Agent.Common.Entities.ApprovalType.Mannual;
 			// 
 			// approvalTaskUpdate
 			// 
 			resources.ApplyResources(this.approvalTaskUpdate, "approvalTaskUpdate");
 			this.approvalTaskUpdate.BackColor = System.Drawing.Color.Transparent;
 			this.approvalTaskUpdate.Name = "approvalTaskUpdate";
-			this.approvalTaskUpdate.Value = BELTARIA.Agent.Common.Entities.ApprovalType.None;
+			this.approvalTaskUpdate.Value = BELTARIA.Agent.Common.Entities.ApprovalType.Mannual;
 			// 
 			// approvalNewTask
 			// 
 			resources.ApplyResources(this.approvalNewTask, "approvalNewTask");
 			this.approvalNewTask.BackColor = System.Drawing.Color.Transparent;
 			this.approvalNewTask.Name = "approvalNewTask";
-			this.approvalNewTask.Value = BELTARIA.Agent.Common.Entities.ApprovalType.None;
+			this.approvalNewTask.Value = BELTARIA.Agent.Common.Entities.ApprovalType.Mannual;
 			// 
 			// ApprovalConfigControl
 			// 

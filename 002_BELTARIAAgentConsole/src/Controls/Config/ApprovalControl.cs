@@ -51,7 +51,7 @@ namespace BELTARIA.Agent.Console.Controls.Config
                 }
                 if (rbAutomatic.Checked)
                 {
-                    return ApprovalType.Automatic;
+                    return ApprovalType.Auto;
                 }
                 return ApprovalType.Disabled;
             }
@@ -63,7 +63,7 @@ namespace BELTARIA.Agent.Console.Controls.Config
                     case ApprovalType.Mannual:
                         rbMannual.Checked = true;
                         break;
-                    case ApprovalType.Automatic:
+                    case ApprovalType.Auto:
                         rbAutomatic.Checked = true;
                         break;
                     case ApprovalType.Disabled:

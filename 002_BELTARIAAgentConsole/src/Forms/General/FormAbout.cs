@@ -21,7 +21,7 @@ namespace BELTARIA.Agent.Console.Forms.General
         {
             base.OnLoad(e);
             Title = GeneralResources.Main_Menu_HelpAbout;
-            lblVersion.Text = GeneralResources.About_Label_VersionInfo + " " + Assembly.GetExecutingAssembly().GetName().Version;
+            lblVersion.Text = string.Format(GeneralResources.About_Label_VersionInfo, Assembly.GetExecutingAssembly().GetName().Version);
             lblCopyright.Text = GeneralResources.About_Label_CopyrightInfo;
             btnOK.Text = GeneralResources.Button_OK;
         }

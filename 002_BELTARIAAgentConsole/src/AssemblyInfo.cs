@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests reach the console's internal texts (GeneralResources) and handlers.
+[assembly: InternalsVisibleTo("BELTARIA.Agent.Tests")]

@@ -463,12 +463,13 @@ namespace BELTARIA.Agent.Stubs.SqlServer
                 return;
             }
             ushort tran = 0;
+            if (parameters == null) parameters = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             for (int i = 0; i < statements.Count; i++)
             {
                 try
                 {
                     ushort curCmd;
-                    long count = ExecuteStatement(statements[i], parameters ?? new Dictionary<string, object>(), out curCmd);
+                    long count = ExecuteStatement(statements[i], parameters, out curCmd);
                     tran = inTransaction ? Done.InTransaction : (ushort)0;
                     ushort status = (ushort)(tran | (count >= 0 && !(noCount && curCmd != Done.CmdSelect) ? Done.Count : 0));
                     if (rpc || i < statements.Count - 1) status |= Done.More;

@@ -10,6 +10,7 @@ using BELTARIA.Agent.Common.DataAccessing;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Persisting;
 using BELTARIA.Agent.Common.Utilities;
+using BELTARIA.Agent.Common.Utilities.Security;
 using BELTARIA.Agent.Remoting;
 using BELTARIA.Agent.Service.Business.BackendProxy;
 using BELTARIA.Agent.Service.TaskManagement;
@@ -56,27 +57,16 @@ namespace BELTARIA.Agent.Tests.Service
             // The system number the proxies send comes from the B1 licence file.
             string licence = Path.Combine(folder, "B1LicenseFile.txt");
             File.WriteAllText(licence, "SYSTEM-NR=0020012345\r\n");
-            ConfigProvider<B1ServerConfig> b1Provider = new ConfigProvider<B1ServerConfig>();
-            B1ServerConfig b1 = b1Provider.GetConfig();
-            b1.LicenseFilePath = licence;
-            b1Provider.SetConfig(b1);
+            SetProperties(ChangedConfigs[1], "LicenseFilePath", licence);
 
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            ConfigProvider<ChannelConfig> channelProvider = new ConfigProvider<ChannelConfig>();
-            ChannelConfig channels = channelProvider.GetConfig();
-            channels.SapChannel.Enabled = true;
-            channels.SapChannel.S_Number = SNumber;
-            channels.SapChannel.Password = BackendPassword;
-            channelProvider.SetConfig(channels);
-            string channelsFile = fixture.ConfigFolder + ChangedConfigs[0];
-            XmlDocument doc = new XmlDocument();
-            doc.Load(channelsFile);
-            ((XmlElement)doc.SelectSingleNode("//property[@name='SAP.URL']")).SetAttribute("value", string.Format("http://127.0.0.1:{0}/sap/support/soap/rspws", port));
-            doc.Save(channelsFile);
+            SetProperties(ChangedConfigs[0], "SAP.Enabled", "True", "SAP.S_Number", SNumber,
+                "SAP.Password", Cryptographer.SymmetricCryptographer.Encrypt(BackendPassword),
+                "SAP.URL", string.Format("http://127.0.0.1:{0}/sap/support/soap/rspws", port));
 
             ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\" \"{3}\" {4} \"{5}\" {4}",
                 Path.Combine(SqlServerFixture.RepositoryRoot, "stubs", "Backend", "bin", "Backend.exe"), port, taskFolder, uploadFolder, SNumber, BackendPassword));
@@ -100,6 +90,18 @@ namespace BELTARIA.Agent.Tests.Service
                     if (backend.HasExited || DateTime.Now > until) throw;
                 }
             }
+        }
+
+        /// <summary>Sets properties (name, value, ...) of a shipped config file in the test's config folder.</summary>
+        private void SetProperties(string file, params string[] values)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(fixture.ConfigFolder + file);
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                ((XmlElement)doc.SelectSingleNode(string.Format("//property[@name='{0}']", values[i]))).SetAttribute("value", values[i + 1]);
+            }
+            doc.Save(fixture.ConfigFolder + file);
         }
 
         public void Dispose()

@@ -107,7 +107,7 @@ namespace BELTARIA.Agent.Tests.Service
             string mail = Assert.Single(smtp.Messages);
             Assert.Contains("RCPT TO:<ops@example.com>", mail);
             Assert.Contains("Subject: [BELTARIA Agent]Channel CHANNEL001 execution successfully", mail);
-            Assert.Contains("filename=" + result.ToFileName(), mail);
+            Assert.Contains("attachment; filename=\"" + result.ToFileName() + "\"", mail);
             Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes(result.XmlContent)), mail.Replace("\r\n", ""));
         }
 

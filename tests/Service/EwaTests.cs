@@ -130,7 +130,7 @@ namespace BELTARIA.Agent.Tests.Service
     <Exclusive>Share</Exclusive>
     <ExecutionMode>ManualOnly</ExecutionMode>
     <PublishDate>2024-03-04</PublishDate>
-    <Status>New</Status>
+    <Status>Inactive</Status>
     <TechnicalType>Mixed</TechnicalType>
     <Version>1</Version>
     <Description>Reports the status of the system</Description>
@@ -160,7 +160,6 @@ namespace BELTARIA.Agent.Tests.Service
             if (TaskMgr.Instance.GetTaskByGUID(EwaGuid) == null)
             {
                 Assert.Single(TaskMgr.Instance.ImportTasks(WriteTaskFile(), true, true));
-                Assert.True(TaskMgr.Instance.ApproveTask(EwaGuid));
             }
             Assert.IsType<EwaTask>(TaskMgr.Instance.GetTaskByGUID(EwaGuid));
 

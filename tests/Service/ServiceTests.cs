@@ -74,6 +74,14 @@ namespace BELTARIA.Agent.Tests.Service
             configService.ApprovalConfig = approval;
 
             Assert.Equal(ApprovalType.Auto, new ConfigProvider<ApprovalConfig>().GetConfig().OutgoingDataApproval);
+
+            // Saving writes the changed keys; the others stay in the file
+            ChannelConfig channels = configService.ChannelConfig;
+            channels.DirectoryChannel.MaximumSize = 300;
+            configService.ChannelConfig = channels;
+            ChannelConfig saved = new ConfigProvider<ChannelConfig>().GetConfig();
+            Assert.Equal(300, saved.DirectoryChannel.MaximumSize);
+            Assert.Equal(channels.EmailChannel.SmtpServer, saved.EmailChannel.SmtpServer);
         }
     }
 }

@@ -202,8 +202,8 @@ namespace BELTARIA.Agent.Tests.Service
                 // business partners the task reads.
                 fixture.Execute(CompanyDb, "CREATE TABLE CINF (Version nvarchar(20))\nGO\n"
                     + "INSERT INTO CINF (Version) VALUES ('880001')\nGO\n"
-                    + "CREATE TABLE OADM (CompnyName nvarchar(100))\nGO\n"
-                    + "INSERT INTO OADM (CompnyName) VALUES ('Workflow Demo')\nGO\n"
+                    + "CREATE TABLE OADM (CompnyName nvarchar(100), CompnyAddr nvarchar(100))\nGO\n"
+                    + "INSERT INTO OADM (CompnyName, CompnyAddr) VALUES ('Workflow Demo', 'Main Street 1')\nGO\n"
                     + "CREATE TABLE OCRD (CardCode nvarchar(15), CardName nvarchar(100))\nGO\n"
                     + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C20000', 'Maxi-Teq')\nGO\n"
                     + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C30000', 'Microchips')\nGO\n"
@@ -340,7 +340,7 @@ namespace BELTARIA.Agent.Tests.Service
         {
             int logged = Scalar(CompanyDb, "SELECT COUNT(*) FROM WFLOG");
             TaskReportItem item = ImportApproveAndRun("WFRUN00002",
-                @"<Step Type=""Sql"" TechType=""QuerySql"" Name=""Broken""><Content>SELECT Nothing FROM NoSuchTable</Content></Step>
+                @"<Step Type=""Sql"" TechType=""QuerySql"" Name=""Broken""><Content>SELECT CardName FROM NoSuchTable</Content></Step>
     <Step Type=""Sql"" TechType=""NonQuerySql"" Name=""Cleanup""><Content>INSERT INTO WFLOG (Note) VALUES ('cleanup ran')</Content></Step>",
                 @"<Workflow><Main><call-step name=""Broken"" onerror-step=""Cleanup""/></Main></Workflow>");
 

@@ -60,7 +60,7 @@ namespace BELTARIA.Agent.Common.Configuration
             {
                 File.SetAttributes(fileName, FileAttributes.Normal);
             }
-            config.Save();
+            config.Save(ConfigurationSaveMode.Full);
         }
 
         /// <summary>

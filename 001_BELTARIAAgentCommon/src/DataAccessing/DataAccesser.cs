@@ -265,11 +265,13 @@ namespace BELTARIA.Agent.Common.DataAccessing {
         /// <param name="paraType"></param>
         /// <returns></returns>
         public static DbType ParaType2DbType(ParameterType paraType) {
-            // Int is mapped by hand because DbType has no member named Int. Every other
-            // ParameterType name must equal a DbType name, so String maps to DbType.String; any
-            // other name throws ArgumentException.
+            // Int and Long are mapped by hand because DbType has no members of those names. Every
+            // other ParameterType name must equal a DbType name, so String maps to DbType.String;
+            // any other name throws ArgumentException.
             if (ParameterType.Int == paraType)
                 return DbType.Int32;
+            else if (ParameterType.Long == paraType)
+                return DbType.Int64;
             else
                 return (DbType)Enum.Parse(typeof(DbType), paraType.ToString());
 

@@ -77,7 +77,8 @@ namespace BELTARIA.Agent.Tests
 
         public string ConnectionString(string database)
         {
-            return string.Format("Server=127.0.0.1,{0};User ID={1};Password={2};Database={3};Pooling=False", Port, Login, Password, database);
+            // No connection retry: SqlClient retries a login to a missing database after 10 seconds.
+            return string.Format("Server=127.0.0.1,{0};User ID={1};Password={2};Database={3};Pooling=False;ConnectRetryCount=0", Port, Login, Password, database);
         }
 
         /// <summary>Runs T-SQL (batches separated by GO lines) in a database through SqlClient.</summary>

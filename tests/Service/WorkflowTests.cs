@@ -145,6 +145,26 @@ namespace BELTARIA.Agent.Tests.Service
         }
 
         [Fact]
+        public void WithoutWorkflowAllStepsRunInOrder_BatchStepRunsItsCommand()
+        {
+            TaskEntity entity = new TaskEntity();
+            entity.Name = "Batch test";
+            entity.Parameters.Add(new ParameterEntity { Name = "word", Type = ParameterType.String, Value = "hello" });
+            StepEntity batch = new StepEntity { Name = "Echo", Type = StepType.Batch, Content = "echo batch ${word}" };
+            batch.Parameters.Add(new StepParameterEntity { Reference = "@word", DirectionType = ParaDirectionType.Input });
+            entity.Steps.Add(batch);
+            Task task = new DatabaseTask(null, entity);
+            task.StepList.Add(new ProbeStep(task, "After", false));
+
+            RuntimeContext context = new RuntimeContext(task);
+            string xml = WorkflowEngine.Execute(context);
+
+            Assert.Matches("<Step Name=\"Echo\"[^>]*>\\s*<Result Status=\"Successful\" Type=\"Message\">\\s*<Message>batch hello", xml);
+            Assert.True(xml.IndexOf("<Step Name=\"Echo\"") < xml.IndexOf("<Step Name=\"After\""));
+            Assert.True(context.IsKeepSuccess);
+        }
+
+        [Fact]
         public void FailingStepRunsItsOnErrorStepAndTheWorkflowGoesOn()
         {
             List<string> stepsRun;
@@ -281,7 +301,7 @@ namespace BELTARIA.Agent.Tests.Service
     <EWAVersion><Version From=""200000"" To=""299999"" /></EWAVersion>
   </Validity>
   <Parameters>
-    <Parameter><Name>mode</Name><Type>String</Type><Value>list</Value></Parameter>
+    <Parameter><Name>customers</Name><Type>Int</Type><Value>0</Value></Parameter>
   </Parameters>
   <Steps>" + steps + @"</Steps>
   " + workflow + @"
@@ -311,13 +331,19 @@ namespace BELTARIA.Agent.Tests.Service
         [Fact]
         public void TaskRunSavesAndReportsWhatItsQueryReturned()
         {
+            // The count comes back in an output parameter, and the choose reads it.
             TaskReportItem item = ImportApproveAndRun("WFRUN00001",
-                @"<Step Type=""Sql"" TechType=""QuerySql"" Name=""Customers""><Content>SELECT CardCode, CardName FROM OCRD ORDER BY CardCode</Content></Step>
-    <Step Type=""Sql"" TechType=""QuerySql"" Name=""Count""><Content>SELECT COUNT(*) AS Customers FROM OCRD</Content></Step>",
-                @"<Workflow><Main><choose>
-    <when test=""Equals(${mode}, list)""><call-step name=""Customers""/></when>
-    <otherwise><call-step name=""Count""/></otherwise>
-  </choose></Main></Workflow>");
+                @"<Step Type=""Sql"" TechType=""QuerySql"" Name=""Count""><Content>SELECT @customers = COUNT(*) FROM OCRD</Content>
+      <Parameters><Parameter Ref=""@customers"" Type=""Output"" /></Parameters></Step>
+    <Step Type=""Sql"" TechType=""QuerySql"" Name=""Customers""><Content>SELECT CardCode, CardName FROM OCRD ORDER BY CardCode</Content></Step>
+    <Step Type=""Sql"" TechType=""QuerySql"" Name=""NoCustomers""><Content>SELECT 'none' AS Customers</Content></Step>",
+                @"<Workflow><Main>
+    <call-step name=""Count"" persistent=""false""/>
+    <choose>
+      <when test=""Great-Than(${customers}, 1)""><call-step name=""Customers""/></when>
+      <otherwise><call-step name=""NoCustomers""/></otherwise>
+    </choose>
+  </Main></Workflow>");
 
             Assert.Equal(TaskExecutionResult.Success, item.Result);
             Task task = TaskMgr.Instance.GetTaskByGUID("WFRUN00001");
@@ -327,6 +353,7 @@ namespace BELTARIA.Agent.Tests.Service
             Assert.Contains("Result=\"Succeeded\"", result.XmlContent);
             Assert.Contains("<Step Name=\"Customers\"", result.XmlContent);
             Assert.DoesNotContain("<Step Name=\"Count\"", result.XmlContent);
+            Assert.DoesNotContain("<Step Name=\"NoCustomers\"", result.XmlContent);
             Assert.Contains(">Maxi-Teq</Column>", result.XmlContent);
             Assert.Contains(">C30000</Column>", result.XmlContent);
 

@@ -86,6 +86,9 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 result = result.Insert(index, Rating.ToXML());
             }
 
+            // The steps run once per company database: the next company starts a rating of its own.
+            Rating = new SystemOverRating();
+
             return result;
         }
 

@@ -925,13 +925,14 @@ namespace BELTARIA.Agent.Service.TaskManagement
         }
 
         /// <summary>
-        /// Only Inactive or Rejected tasks can be approved. The status is set in memory before
+        /// Only New (waiting for approval), Inactive or Rejected tasks can be approved. The status is set in memory before
         /// saving, so a failed save leaves the cached task marked Active. Scheduling follows only a
         /// successful save.
         /// </summary>
         public bool ApproveTask(Task task)
         {
-            if (task.Status != TaskStatus.Inactive
+            if (task.Status != TaskStatus.New
+                && task.Status != TaskStatus.Inactive
                 && task.Status != TaskStatus.Rejected)
             {
                 logger.Warning("Invalid task status, cannot be approved, status: " + task.Status);
@@ -969,7 +970,8 @@ namespace BELTARIA.Agent.Service.TaskManagement
         /// </summary>
         public bool RejectTask(Task task)
         {
-            if (task.Status != TaskStatus.Inactive
+            if (task.Status != TaskStatus.New
+                && task.Status != TaskStatus.Inactive
                 && task.Status != TaskStatus.Active)
             {
                 logger.Warning("Invalid task status, cannot be rejected, status: " + task.Status);

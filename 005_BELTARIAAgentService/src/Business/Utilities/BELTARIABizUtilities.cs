@@ -6,6 +6,7 @@ using System.Threading;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Common.Persisting;
+using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Service.Infrastructure;
 
 namespace BELTARIA.Agent.Service.Business.Utilities
@@ -33,16 +34,17 @@ namespace BELTARIA.Agent.Service.Business.Utilities
         }
 
         /// <summary>
-        /// The output folder of the directory channel, ending with a separator
+        /// The output folder of the directory channel (a relative path is taken from the working
+        /// folder), created when missing, ending with a separator
         /// </summary>
         public static string GetDirOutput()
         {
             string output = GetChannelConfig().DirectoryChannel.OutputPath;
-            if (!output.EndsWith(Path.DirectorySeparatorChar.ToString()) && !output.EndsWith("\\"))
+            if (!Path.IsPathRooted(output))
             {
-                output += Path.DirectorySeparatorChar;
+                output = Utility.WorkingFolder + output;
             }
-            return output;
+            return Utility.ValidateFolder(output + Path.DirectorySeparatorChar);
         }
 
         /// <summary>

@@ -54,6 +54,11 @@ namespace BELTARIA.Agent.Stubs.SqlServer
         public bool InTransaction { get { return inTransaction; } }
 
         #region Connection loop
+        class Request { public byte Type, Status; public byte[] Message; }
+
+        readonly System.Collections.Concurrent.BlockingCollection<Request> requests = new System.Collections.Concurrent.BlockingCollection<Request>();
+        int attentionsPending, attentionsAnswered;
+
         public void Run()
         {
             try
@@ -62,24 +67,34 @@ namespace BELTARIA.Agent.Stubs.SqlServer
                 NetAddress = remote == null ? "" : remote.Address.ToString();
                 tds = new TdsStream(client.GetStream());
                 if (!Handshake()) return;
-                while (!Killed)
+                // Requests are read on their own thread, so that an attention can stop the one running.
+                System.Threading.Thread reader = new System.Threading.Thread(ReadRequests);
+                reader.IsBackground = true;
+                reader.Start();
+                foreach (Request request in requests.GetConsumingEnumerable())
                 {
-                    byte type, status;
-                    byte[] message = tds.Read(out type, out status);
-                    if (message == null) break;
+                    if (Killed) break;
+                    if (request.Type == PacketType.Attention)
+                    {
+                        System.Threading.Interlocked.Decrement(ref attentionsPending);
+                        if (attentionsAnswered > 0) { attentionsAnswered--; continue; }
+                        output = new TokenWriter();
+                        output.DoneToken(Done.TokenDone, Done.Attention, 0, 0);
+                        tds.Write(PacketType.TabularResult, output.ToArray(), Spid);
+                        continue;
+                    }
                     Current = this;
                     Status = "runnable";
                     LastBatch = DateTime.Now;
                     output = new TokenWriter();
-                    if ((status & 0x18) != 0) ResetConnection((status & 0x10) == 0);
+                    if ((request.Status & 0x18) != 0) ResetConnection((request.Status & 0x10) == 0);
                     try
                     {
-                        switch (type)
+                        switch (request.Type)
                         {
-                            case PacketType.SqlBatch: Batch(message); break;
-                            case PacketType.Rpc: Rpc(message); break;
-                            case PacketType.TransactionManager: TransactionManager(message); break;
-                            case PacketType.Attention: output.DoneToken(Done.TokenDone, Done.Attention, 0, 0); break;
+                            case PacketType.SqlBatch: Batch(request.Message); break;
+                            case PacketType.Rpc: Rpc(request.Message); break;
+                            case PacketType.TransactionManager: TransactionManager(request.Message); break;
                             default: throw new SqlError(4002, 16, "The incoming tabular data stream (TDS) protocol stream is incorrect.");
                         }
                     }
@@ -90,6 +105,12 @@ namespace BELTARIA.Agent.Stubs.SqlServer
                     }
                     Status = "sleeping";
                     if (Killed) break;
+                    if (attentionsPending > 0)
+                    {
+                        // stopped by an attention: the client waits for its acknowledgement
+                        output.DoneToken(Done.TokenDone, Done.Attention, 0, 0);
+                        attentionsAnswered++;
+                    }
                     tds.Write(PacketType.TabularResult, output.ToArray(), Spid);
                 }
             }
@@ -107,6 +128,48 @@ namespace BELTARIA.Agent.Stubs.SqlServer
             }
         }
 
+        void ReadRequests()
+        {
+            try
+            {
+                while (true)
+                {
+                    Request request = new Request();
+                    request.Message = tds.Read(out request.Type, out request.Status);
+                    if (request.Message == null) break;
+                    if (request.Type == PacketType.Attention)
+                    {
+                        System.Threading.Interlocked.Increment(ref attentionsPending);
+                        Interrupt();
+                    }
+                    requests.Add(request);
+                }
+            }
+            catch (IOException) { }
+            catch (ObjectDisposedException) { }
+            catch (SocketException) { }
+            finally
+            {
+                requests.CompleteAdding();
+            }
+        }
+
+        /// <summary>Stops the SQLite statement running on this session's connection (sqlite3_interrupt).</summary>
+        void Interrupt()
+        {
+            try
+            {
+                SqliteConnection c = conn;
+                if (c == null) return;
+                object sqlite = typeof(SqliteConnection).GetField("_sql", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(c);
+                if (sqlite != null) sqlite.GetType().GetMethod("Cancel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(sqlite, null);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("Session {0}: cannot interrupt: {1}", Spid, e.Message);
+            }
+        }
+
         public void Close()
         {
             Server.RemoveSession(this);
@@ -117,6 +180,7 @@ namespace BELTARIA.Agent.Stubs.SqlServer
         public void Kill()
         {
             Killed = true;
+            Interrupt();
             try { if (client != null) client.Client.Shutdown(SocketShutdown.Both); } catch { }
             try { if (client != null) client.Close(); } catch { }
         }
@@ -484,6 +548,7 @@ namespace BELTARIA.Agent.Stubs.SqlServer
                 }
                 catch (SqliteException e)
                 {
+                    if (attentionsPending > 0) return; // stopped by the client: answered with the attention's DONE
                     Error(Translate(e));
                     output.DoneToken(done, (ushort)(Done.Error | (rpc ? Done.More : 0)), 0, 0);
                     if (rpc) break;
@@ -520,6 +585,7 @@ namespace BELTARIA.Agent.Stubs.SqlServer
 
         static SqlError Translate(SqliteException e)
         {
+            // SQLSTANDIN_DEBUG=1 prints each SQLite failure with the statement that caused it
             if (Environment.GetEnvironmentVariable("SQLSTANDIN_DEBUG") != null) Console.Error.WriteLine(e);
             string m = e.Message;
             int nl = m.IndexOf('\n');

@@ -585,7 +585,7 @@ namespace BELTARIA.Agent.Stubs.SqlServer
 
         static SqlError Translate(SqliteException e)
         {
-            // SQLSTANDIN_DEBUG=1 prints each SQLite failure with the statement that caused it
+            // SQLSTANDIN_DEBUG=1 prints each SQLite failure
             if (Environment.GetEnvironmentVariable("SQLSTANDIN_DEBUG") != null) Console.Error.WriteLine(e);
             string m = e.Message;
             int nl = m.IndexOf('\n');

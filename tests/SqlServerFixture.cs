@@ -65,7 +65,10 @@ namespace BELTARIA.Agent.Tests
             {
                 foreach (string file in Directory.GetFiles(shipped, "*.config"))
                 {
-                    File.Copy(file, Path.Combine(ConfigFolder, Path.GetFileName(file)), true);
+                    string copy = Path.Combine(ConfigFolder, Path.GetFileName(file));
+                    File.Copy(file, copy, true);
+                    // the tests save settings into these copies
+                    File.SetAttributes(copy, FileAttributes.Normal);
                 }
             }
             File.WriteAllText(Path.Combine(ConfigFolder, "BELTARIA.Agent.Common.System.config"), string.Format(SystemConfig,

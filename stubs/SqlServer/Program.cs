@@ -2,6 +2,9 @@
 //
 //   mono SqlServer.exe [--address 127.0.0.1] [--port 1433] --data <folder> [--login sa] --password <password>
 //   mono SqlServer.exe --data <folder> --script <file.sql> --database <name>   (runs a T-SQL script, creating the database if missing, and exits)
+//
+// Database <name> is the SQLite file <folder>/<name>.mdf; master and msdb are always there. Backups go by default to
+// BACKUP beside a data folder named DATA (as SQL Server lays them out), else to <folder>/BACKUP.
 using System;
 using System.IO;
 using System.Net;

@@ -164,14 +164,14 @@ physical_device_name nvarchar(260), server_name nvarchar(128), user_name nvarcha
             }
         }
 
-        public void DropDatabase(string name, Session by)
+        public void DropDatabase(string name)
         {
             lock (Sync)
             {
                 DatabaseInfo db = Find(name);
                 if (db == null) throw new SqlError(3701, 11, "Cannot drop the database '" + name + "', because it does not exist or you do not have permission.");
                 if (db.Id <= 4) throw new SqlError(3708, 16, "Cannot drop the database '" + db.Name + "' because it is a system database.");
-                if (Sessions().Any(s => s.Uses(db.Name)))
+                if (Sessions().Any(s => s.DatabasesInUse().Contains(db.Name, StringComparer.OrdinalIgnoreCase)))
                     throw new SqlError(3702, 16, "Cannot drop database \"" + db.Name + "\" because it is currently in use.");
                 using (SqliteConnection master = OpenFile(FileOf("master")))
                 using (SqliteCommand cmd = master.CreateCommand())

@@ -317,7 +317,7 @@ namespace BELTARIA.Agent.Stubs.SqlServer
         string CheckSingleUser(DatabaseInfo db)
         {
             if (db.UserAccess != "SINGLE_USER") return null;
-            if (Server.Sessions().Any(s => s != this && s.Uses(db.Name)))
+            if (Server.Sessions().Any(s => s != this && s.DatabasesInUse().Contains(db.Name, StringComparer.OrdinalIgnoreCase)))
                 return "Database '" + db.Name + "' is already open and can only have one user at a time.";
             return null;
         }
@@ -386,11 +386,10 @@ namespace BELTARIA.Agent.Stubs.SqlServer
         #endregion
 
         #region Requests
-        static string ReadAllHeaders(BinaryReader r)
+        static void ReadAllHeaders(BinaryReader r)
         {
             uint total = r.ReadUInt32();
             r.ReadBytes((int)total - 4);
-            return null;
         }
 
         void Batch(byte[] message)
@@ -593,7 +592,9 @@ namespace BELTARIA.Agent.Stubs.SqlServer
             System.Text.RegularExpressions.Match match;
             if ((match = System.Text.RegularExpressions.Regex.Match(detail, @"no such table: (?:\w+\.)?(.+)$")).Success)
                 return new SqlError(208, 16, "Invalid object name '" + match.Groups[1].Value + "'.");
-            if ((match = System.Text.RegularExpressions.Regex.Match(detail, @"no such column: (.+)$")).Success)
+            if ((match = System.Text.RegularExpressions.Regex.Match(detail, @"no such function: (.+)$")).Success)
+                return new SqlError(195, 15, "'" + match.Groups[1].Value + "' is not a recognized built-in function name.");
+            if ((match = System.Text.RegularExpressions.Regex.Match(detail, @"(?:no such column: |has no column named )(.+)$")).Success)
                 return new SqlError(207, 16, "Invalid column name '" + match.Groups[1].Value + "'.");
             if (detail.Contains("UNIQUE constraint failed") || detail.Contains("is not unique"))
                 return new SqlError(2627, 14, "Violation of UNIQUE KEY constraint. Cannot insert duplicate key. (" + detail + ")");
@@ -633,7 +634,7 @@ namespace BELTARIA.Agent.Stubs.SqlServer
                 return -1;
             }
             if (first.Is("CREATE") && s.Count >= 3 && s[1].Is("DATABASE") && s[2].IsName) { Server.CreateDatabase(s[2].Text); return -1; }
-            if (first.Is("DROP") && s.Count >= 3 && s[1].Is("DATABASE") && s[2].IsName) { Server.DropDatabase(s[2].Text, this); return -1; }
+            if (first.Is("DROP") && s.Count >= 3 && s[1].Is("DATABASE") && s[2].IsName) { Server.DropDatabase(s[2].Text); return -1; }
             if (first.Is("PRINT"))
             {
                 ResultSet value = Query("SELECT " + TSql.Translate(s.Skip(1).ToList(), ResolveName), s, parameters);

@@ -244,7 +244,8 @@ namespace BELTARIA.Agent.Stubs.SqlServer
         static Tok Word(string text) { return new Tok(TokKind.Word, text); }
         static Tok Op(string text) { return new Tok(TokKind.Op, text); }
 
-        static readonly Regex IsoDate = new Regex(@"^(\d{4}-\d{2}-\d{2})T(\d{2}:\d{2}:\d{2})(\.\d+)?$");
+        // '2024-01-31', '2024-01-31 10:00', '2024-01-31T10:00:00.5': datetimes are kept as 'yyyy-MM-dd HH:mm:ss[.fff]' text
+        static readonly Regex IsoDate = new Regex(@"^(\d{4}-\d{2}-\d{2})(?:[T ](\d{2}:\d{2})(:\d{2})?(\.\d+)?)?$");
 
         public const string Now = "strftime('%Y-%m-%d %H:%M:%f','now','localtime')";
         #endregion
@@ -302,7 +303,11 @@ namespace BELTARIA.Agent.Stubs.SqlServer
                 if (t.Kind == TokKind.String)
                 {
                     Match m = IsoDate.Match(t.Text);
-                    if (m.Success) t.Text = m.Groups[1].Value + " " + m.Groups[2].Value + NormalizeFraction(m.Groups[3].Value);
+                    if (m.Success)
+                    {
+                        string time = m.Groups[2].Success ? m.Groups[2].Value + (m.Groups[3].Success ? m.Groups[3].Value : ":00") : "00:00:00";
+                        t.Text = m.Groups[1].Value + " " + time + NormalizeFraction(m.Groups[4].Value);
+                    }
                     continue;
                 }
 

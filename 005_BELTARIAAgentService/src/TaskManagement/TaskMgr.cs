@@ -790,6 +790,16 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 html.Append("<tr><th align=\"left\">").Append(Encode(info.Name)).Append("</th><td>").Append(Encode(info.InnerText)).Append("</td></tr>");
             }
             html.Append("</table>");
+            foreach (XmlElement overview in task.SelectNodes("Overview"))
+            {
+                html.Append("<h3>Overall rating: ").Append(Encode(overview.GetAttribute("Rating"))).Append("</h3>");
+                html.Append("<table border=\"1\" cellspacing=\"0\" cellpadding=\"3\">");
+                foreach (XmlElement group in overview.SelectNodes("Group"))
+                {
+                    html.Append("<tr><th align=\"left\">").Append(Encode(group.GetAttribute("Name"))).Append("</th><td>").Append(Encode(group.GetAttribute("Rating"))).Append("</td></tr>");
+                }
+                html.Append("</table>");
+            }
             foreach (XmlElement step in task.SelectNodes("Steps/Step"))
             {
                 html.Append("<h3>").Append(Encode(step.GetAttribute("Name"))).Append("</h3><p>")
@@ -824,6 +834,10 @@ namespace BELTARIA.Agent.Service.TaskManagement
                         html.Append("</tr>");
                     }
                     html.Append("</table>");
+                    foreach (XmlElement message in stepResult.SelectNodes("Message"))
+                    {
+                        html.Append("<p>").Append(Encode(message.InnerText)).Append("</p>");
+                    }
                 }
             }
         }

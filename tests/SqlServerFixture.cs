@@ -6,7 +6,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
+using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Logging;
+using BELTARIA.Agent.Common.Persisting;
 using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Common.Utilities.Security;
 using Xunit;
@@ -76,6 +78,30 @@ namespace BELTARIA.Agent.Tests
 
             LogManager.Initialize();
             Utility.ConfigurationFolder = ConfigFolder;
+
+            // Task results and the system report read the SAP Business One licence file
+            string licence = Path.Combine(ConfigFolder, "b1-licence.txt");
+            File.WriteAllText(licence, "HARDWARE-KEY=D0123456789\r\nINSTNO=0123456789\r\nSYSTEM-NR=000000000312345678\r\n");
+            ConfigProvider<B1ServerConfig> provider = new ConfigProvider<B1ServerConfig>();
+            B1ServerConfig config = provider.GetConfig();
+            config.LicenseFilePath = licence;
+            provider.SetConfig(config);
+        }
+
+        public bool DatabaseExists(string database)
+        {
+            try
+            {
+                using (SqlConnection connection = new SqlConnection(ConnectionString(database)))
+                {
+                    connection.Open();
+                    return true;
+                }
+            }
+            catch (SqlException)
+            {
+                return false;
+            }
         }
 
         public string ConnectionString(string database)

@@ -914,6 +914,7 @@ namespace BELTARIA.Agent.Console
             this.grdOverview_SystemStatus.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.grdOverview_SystemStatus.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.grdOverview_SystemStatus_CellFormatting);
             this.grdOverview_SystemStatus.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.grdOverview_SystemStatus_CellContentClick);
+            this.grdOverview_SystemStatus.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.grdOverview_SystemStatus_CellDoubleClick);
             // 
             // colOverview_SystemStatus_StatusImage
             // 
@@ -2073,6 +2074,28 @@ namespace BELTARIA.Agent.Console
 
                 action.Execute();
             }
+        }
+
+        /// <summary>
+        /// A company with corruption flags opens the healing (database update) wizard; the list is
+        /// refreshed once the wizard has finished.
+        /// </summary>
+        private void grdOverview_SystemStatus_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || systemStatusHandler.InnerData == null || e.RowIndex >= systemStatusHandler.InnerData.Count)
+            {
+                return;
+            }
+
+            CompanyEntity company = systemStatusHandler.InnerData[e.RowIndex] as CompanyEntity;
+            if (company == null || company.CorruptionFlags == null || company.CorruptionFlags.Count == 0)
+            {
+                return;
+            }
+
+            BELTARIA.Agent.Console.Wizards.HealingWizard wizard = new BELTARIA.Agent.Console.Wizards.HealingWizard(company);
+            wizard.OnHealingFinished += delegate { systemStatusHandler.Refresh(); };
+            wizard.ShowDialog();
         }
 
         private void grdOverview_SystemStatus_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

@@ -46,25 +46,24 @@ namespace BELTARIA.Agent.Tests.Service
     /// SQL Server stand-in: its sections, its Overview rating and the company's rating.
     /// </summary>
     [Collection("SqlServer")]
-    public class EwaTaskRunTests : IDisposable
+    public class EwaTaskRunTests
     {
         private const string CompanyDb = "SBODEMO_EWA";
         private const string EwaGuid = "0001290086";
 
         private readonly SqlServerFixture fixture;
-        private readonly B1ServerConfig previousB1Config;
 
         public EwaTaskRunTests(SqlServerFixture fixture)
         {
             this.fixture = fixture;
             Utility.ConfigurationFolder = fixture.ConfigFolder;
 
-            if (!DatabaseExists("SBO-COMMON"))
+            if (!fixture.DatabaseExists("SBO-COMMON"))
             {
                 fixture.Execute("master", "CREATE DATABASE [SBO-COMMON]");
                 fixture.Execute("SBO-COMMON", "CREATE TABLE SRGC (dbName nvarchar(100), cmpName nvarchar(100), versStr nvarchar(20))");
             }
-            if (!DatabaseExists(CompanyDb))
+            if (!fixture.DatabaseExists(CompanyDb))
             {
                 fixture.Execute("master", "CREATE DATABASE [" + CompanyDb + "]");
                 fixture.Execute(CompanyDb, "CREATE TABLE CINF (CompnyName nvarchar(100), Version int, EnbSgmnAct char(1), RelStkNoPr char(1), BlockZeroQ char(1), EnblExpns char(1), RateBase char(1))\nGO\n"
@@ -80,35 +79,6 @@ namespace BELTARIA.Agent.Tests.Service
                 // One backup in the last 30 days: the shipped rule rates 1 to 3 backups Acceptable.
                 fixture.Execute("msdb", "INSERT INTO backupset (database_name, type, backup_start_date, backup_finish_date, backup_size) "
                     + "VALUES ('" + CompanyDb + "', 'D', DATEADD(day, -1, GETDATE()), DATEADD(day, -1, GETDATE()), 1048576)");
-            }
-
-            ConfigProvider<B1ServerConfig> provider = new ConfigProvider<B1ServerConfig>();
-            previousB1Config = provider.GetConfig();
-            string licence = Path.Combine(fixture.ConfigFolder, "b1-licence-ewa.txt");
-            File.WriteAllText(licence, "HARDWARE-KEY=D0123456789\r\nINSTNO=0123456789\r\nSYSTEM-NR=000000000312345678\r\n");
-            B1ServerConfig config = provider.GetConfig();
-            config.LicenseFilePath = licence;
-            provider.SetConfig(config);
-        }
-
-        public void Dispose()
-        {
-            new ConfigProvider<B1ServerConfig>().SetConfig(previousB1Config);
-        }
-
-        private bool DatabaseExists(string database)
-        {
-            try
-            {
-                using (SqlConnection connection = new SqlConnection(fixture.ConnectionString(database)))
-                {
-                    connection.Open();
-                    return true;
-                }
-            }
-            catch (SqlException)
-            {
-                return false;
             }
         }
 

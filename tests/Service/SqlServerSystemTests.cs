@@ -19,61 +19,30 @@ namespace BELTARIA.Agent.Tests.Service
     /// and SBO-COMMON's company list, on the SQL Server stand-in.
     /// </summary>
     [Collection("SqlServer")]
-    public class SqlServerSystemTests : IDisposable
+    public class SqlServerSystemTests
     {
         private const string CompanyDb = "SBODEMO_SYS";
         private const string OtherDb = "NOT_A_COMPANY";
         private const string BackupGuid = "SQLSYS0001";
 
         private readonly SqlServerFixture fixture;
-        private readonly B1ServerConfig previousB1Config;
 
         public SqlServerSystemTests(SqlServerFixture fixture)
         {
             this.fixture = fixture;
             Utility.ConfigurationFolder = fixture.ConfigFolder;
 
-            if (!DatabaseExists("SBO-COMMON"))
+            if (!fixture.DatabaseExists("SBO-COMMON"))
             {
                 fixture.Execute("master", "CREATE DATABASE [SBO-COMMON]");
                 fixture.Execute("SBO-COMMON", "CREATE TABLE SRGC (dbName nvarchar(100), cmpName nvarchar(100), versStr nvarchar(20))");
             }
-            if (!DatabaseExists(CompanyDb))
+            if (!fixture.DatabaseExists(CompanyDb))
             {
                 fixture.Execute("master", "CREATE DATABASE [" + CompanyDb + "]");
                 fixture.Execute(CompanyDb, "CREATE TABLE CINF (Version nvarchar(20))\nGO\nINSERT INTO CINF (Version) VALUES ('880100')\nGO\n"
                     + "CREATE TABLE OADM (CompnyName nvarchar(100))\nGO\nINSERT INTO OADM (CompnyName) VALUES ('System Demo')");
                 fixture.Execute("master", "CREATE DATABASE [" + OtherDb + "]");
-            }
-
-            // A task result carries the system number of the SAP Business One licence file.
-            ConfigProvider<B1ServerConfig> provider = new ConfigProvider<B1ServerConfig>();
-            previousB1Config = provider.GetConfig();
-            string licence = Path.Combine(fixture.ConfigFolder, "b1-licence-sys.txt");
-            File.WriteAllText(licence, "INSTNO=0123456789\r\nSYSTEM-NR=000000000312345678\r\n");
-            B1ServerConfig config = provider.GetConfig();
-            config.LicenseFilePath = licence;
-            provider.SetConfig(config);
-        }
-
-        public void Dispose()
-        {
-            new ConfigProvider<B1ServerConfig>().SetConfig(previousB1Config);
-        }
-
-        private bool DatabaseExists(string database)
-        {
-            try
-            {
-                using (SqlConnection connection = new SqlConnection(fixture.ConnectionString(database)))
-                {
-                    connection.Open();
-                    return true;
-                }
-            }
-            catch (SqlException)
-            {
-                return false;
             }
         }
 

@@ -198,24 +198,23 @@ namespace BELTARIA.Agent.Tests.Service
     /// executed in a company database; its result saved and reported.
     /// </summary>
     [Collection("SqlServer")]
-    public class WorkflowTaskRunTests : IDisposable
+    public class WorkflowTaskRunTests
     {
         private const string CompanyDb = "SBODEMO_WF";
 
         private readonly SqlServerFixture fixture;
-        private readonly B1ServerConfig previousB1Config;
 
         public WorkflowTaskRunTests(SqlServerFixture fixture)
         {
             this.fixture = fixture;
             Utility.ConfigurationFolder = fixture.ConfigFolder;
 
-            if (!DatabaseExists("SBO-COMMON"))
+            if (!fixture.DatabaseExists("SBO-COMMON"))
             {
                 fixture.Execute("master", "CREATE DATABASE [SBO-COMMON]");
                 fixture.Execute("SBO-COMMON", "CREATE TABLE SRGC (dbName nvarchar(100), cmpName nvarchar(100), versStr nvarchar(20))");
             }
-            if (!DatabaseExists(CompanyDb))
+            if (!fixture.DatabaseExists(CompanyDb))
             {
                 fixture.Execute("master", "CREATE DATABASE [" + CompanyDb + "]");
                 // A company database: CINF and OADM (SBO-COMMON's company list reads them), and the
@@ -228,36 +227,6 @@ namespace BELTARIA.Agent.Tests.Service
                     + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C20000', 'Maxi-Teq')\nGO\n"
                     + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C30000', 'Microchips')\nGO\n"
                     + "CREATE TABLE WFLOG (Note nvarchar(100))");
-            }
-
-            // The result carries the system number of the SAP Business One licence file.
-            ConfigProvider<B1ServerConfig> provider = new ConfigProvider<B1ServerConfig>();
-            previousB1Config = provider.GetConfig();
-            string licence = Path.Combine(fixture.ConfigFolder, "b1-licence.txt");
-            File.WriteAllText(licence, "INSTNO=0123456789\r\nSYSTEM-NR=000000000312345678\r\n");
-            B1ServerConfig config = provider.GetConfig();
-            config.LicenseFilePath = licence;
-            provider.SetConfig(config);
-        }
-
-        public void Dispose()
-        {
-            new ConfigProvider<B1ServerConfig>().SetConfig(previousB1Config);
-        }
-
-        private bool DatabaseExists(string database)
-        {
-            try
-            {
-                using (SqlConnection connection = new SqlConnection(fixture.ConnectionString(database)))
-                {
-                    connection.Open();
-                    return true;
-                }
-            }
-            catch (SqlException)
-            {
-                return false;
             }
         }
 

@@ -54,7 +54,7 @@ namespace BELTARIA.Agent.Tests
             start.RedirectStandardError = true;
             server = Process.Start(start);
             server.OutputDataReceived += (s, e) => { };
-            server.ErrorDataReceived += (s, e) => { if (e.Data != null) Console.Error.WriteLine("[SqlServer stand-in] " + e.Data); };
+            server.ErrorDataReceived += (s, e) => { if (e.Data != null) System.Console.Error.WriteLine("[SqlServer stand-in] " + e.Data); };
             server.BeginOutputReadLine();
             server.BeginErrorReadLine();
             WaitForServer();

@@ -763,21 +763,21 @@ namespace BELTARIA.Agent.Console
             // 
             resources.ApplyResources(this.ctrlTaskNavigator, "ctrlTaskNavigator");
             this.ctrlTaskNavigator.BackColor = System.Drawing.Color.Transparent;
-            this.ctrlTaskNavigator.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.ctrlTaskNavigator.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.ctrlTaskNavigator.Name = "ctrlTaskNavigator";
             // 
             // ctrlConfigNavigator
             // 
             resources.ApplyResources(this.ctrlConfigNavigator, "ctrlConfigNavigator");
             this.ctrlConfigNavigator.BackColor = System.Drawing.Color.Transparent;
-            this.ctrlConfigNavigator.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.ctrlConfigNavigator.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.ctrlConfigNavigator.Name = "ctrlConfigNavigator";
             // 
             // ctrlResultNavigator
             // 
             resources.ApplyResources(this.ctrlResultNavigator, "ctrlResultNavigator");
             this.ctrlResultNavigator.BackColor = System.Drawing.Color.Transparent;
-            this.ctrlResultNavigator.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.ctrlResultNavigator.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.ctrlResultNavigator.Name = "ctrlResultNavigator";
             // 
             // btnOverview
@@ -851,7 +851,7 @@ namespace BELTARIA.Agent.Console
             // 
             resources.ApplyResources(this.lblOverviewSystemStatus, "lblOverviewSystemStatus");
             this.lblOverviewSystemStatus.BackColor = System.Drawing.Color.Transparent;
-            this.lblOverviewSystemStatus.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.lblOverviewSystemStatus.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.lblOverviewSystemStatus.Name = "lblOverviewSystemStatus";
             // 
             // grdOverview_SystemStatus
@@ -1020,21 +1020,21 @@ namespace BELTARIA.Agent.Console
             // 
             resources.ApplyResources(this.lblOverviewLastLogon, "lblOverviewLastLogon");
             this.lblOverviewLastLogon.BackColor = System.Drawing.Color.Transparent;
-            this.lblOverviewLastLogon.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.lblOverviewLastLogon.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.lblOverviewLastLogon.Name = "lblOverviewLastLogon";
             // 
             // lblOverviewToBeComfirmedwResults
             // 
             resources.ApplyResources(this.lblOverviewToBeComfirmedwResults, "lblOverviewToBeComfirmedwResults");
             this.lblOverviewToBeComfirmedwResults.BackColor = System.Drawing.Color.Transparent;
-            this.lblOverviewToBeComfirmedwResults.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.lblOverviewToBeComfirmedwResults.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.lblOverviewToBeComfirmedwResults.Name = "lblOverviewToBeComfirmedwResults";
             // 
             // lblOverviewIncomingTasks
             // 
             resources.ApplyResources(this.lblOverviewIncomingTasks, "lblOverviewIncomingTasks");
             this.lblOverviewIncomingTasks.BackColor = System.Drawing.Color.Transparent;
-            this.lblOverviewIncomingTasks.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.lblOverviewIncomingTasks.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.lblOverviewIncomingTasks.Name = "lblOverviewIncomingTasks";
             // 
             // grdOverview_OpenTaskResults
@@ -1270,7 +1270,7 @@ namespace BELTARIA.Agent.Console
             // lblConfigurationTitle
             // 
             resources.ApplyResources(this.lblConfigurationTitle, "lblConfigurationTitle");
-            this.lblConfigurationTitle.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.lblConfigurationTitle.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.lblConfigurationTitle.Name = "lblConfigurationTitle";
             // 
             // plConfig

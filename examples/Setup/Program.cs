@@ -61,7 +61,7 @@ namespace BELTARIA.Agent.Setup.Example
             string adminPassword = Console.In.ReadLine();
             if (!string.IsNullOrEmpty(adminPassword))
             {
-                new UserProvider().SaveUser(new User { Name = "admin", Password = adminPassword, Email = "admin@localhost" });
+                new UserProvider().SaveUser(new User { Name = "admin", Password = adminPassword, Email = "admin@example.com" });
                 Console.WriteLine("Password of the user admin written");
             }
             if (systemTasks != null)

@@ -42,7 +42,7 @@ namespace BELTARIA.Agent.Console.Controls
             this.lblNavigatorTitle.AutoSize = true;
             this.lblNavigatorTitle.BackColor = System.Drawing.Color.Transparent;
             this.lblNavigatorTitle.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold);
-            this.lblNavigatorTitle.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
+            this.lblNavigatorTitle.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(13)))), ((int)(((byte)(51)))), ((int)(((byte)(113)))));
             this.lblNavigatorTitle.ImeMode = System.Windows.Forms.ImeMode.NoControl;
             this.lblNavigatorTitle.Location = new System.Drawing.Point(10, 7);
             this.lblNavigatorTitle.Name = "lblNavigatorTitle";

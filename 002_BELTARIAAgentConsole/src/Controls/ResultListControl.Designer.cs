@@ -73,7 +73,7 @@ namespace BELTARIA.Agent.Console.Controls
             // 
             this.lblTaskResultsTitle.AutoSize = true;
             this.lblTaskResultsTitle.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Bold);
-            this.lblTaskResultsTitle.ForeColor = System.Drawing.Color.FromArgb(0, 13, 51, 113);
+            this.lblTaskResultsTitle.ForeColor = System.Drawing.Color.FromArgb(13, 51, 113);
             this.lblTaskResultsTitle.ImeMode = System.Windows.Forms.ImeMode.NoControl;
             this.lblTaskResultsTitle.Location = new System.Drawing.Point(3, 9);
             this.lblTaskResultsTitle.Name = "lblTaskResultsTitle";

@@ -200,7 +200,7 @@ namespace BELTARIA.Agent.Console.Controls
             // 
             this.lblTasksTitle.AutoSize = true;
             this.lblTasksTitle.Font = new Font("Tahoma", 9F, FontStyle.Bold);
-            this.lblTasksTitle.ForeColor = Color.FromArgb(0, 13, 51, 113);
+            this.lblTasksTitle.ForeColor = Color.FromArgb(13, 51, 113);
             this.lblTasksTitle.ImeMode = ImeMode.NoControl;
             this.lblTasksTitle.Location = new Point(9, 10);
             this.lblTasksTitle.Name = "lblTasksTitle";

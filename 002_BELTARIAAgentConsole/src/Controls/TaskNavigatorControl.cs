@@ -221,7 +221,7 @@ namespace BELTARIA.Agent.Console.Controls
             this.lblNavigatorTitle.AutoSize = true;
             this.lblNavigatorTitle.BackColor = Color.Transparent;
             this.lblNavigatorTitle.Font = new Font("Arial", 9.75F, FontStyle.Bold);
-            this.lblNavigatorTitle.ForeColor = Color.FromArgb(0, 13, 51, 113);
+            this.lblNavigatorTitle.ForeColor = Color.FromArgb(13, 51, 113);
             this.lblNavigatorTitle.ImeMode = ImeMode.NoControl;
             this.lblNavigatorTitle.Location = new Point(4, 7);
             this.lblNavigatorTitle.Name = "lblNavigatorTitle";

@@ -20,7 +20,7 @@ namespace BELTARIA.Agent.Console.Forms.General
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            Title = GeneralResources.Main_Menu_HelpAbout;
+            Title = GeneralResources.Main_Menu_HelpAbout.Replace("&", "");
             lblVersion.Text = string.Format(GeneralResources.About_Label_VersionInfo, Assembly.GetExecutingAssembly().GetName().Version);
             lblCopyright.Text = GeneralResources.About_Label_CopyrightInfo;
             btnOK.Text = GeneralResources.Button_OK;

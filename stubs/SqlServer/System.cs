@@ -427,7 +427,8 @@ VALUES (@name, @db, @type, @start, @finish, @size, @device, @server, @user, 0)";
         {
             string path = LocalPath(file);
             bool isFile = path != null && File.Exists(path), isDir = path != null && Directory.Exists(path);
-            string parent = path == null ? null : Path.GetDirectoryName(path.TrimEnd('/'));
+            string trimmed = path == null ? "" : path.TrimEnd('/');
+            string parent = trimmed.Length == 0 ? null : Path.GetDirectoryName(trimmed);
             bool parentExists = path != null && (parent == null || parent.Length == 0 || Directory.Exists(parent));
             return new ResultSet().Add("File Exists", SqlType.Int).Add("File is a Directory", SqlType.Int).Add("Parent Directory Exists", SqlType.Int)
                 .Row(isFile ? 1 : 0, isDir ? 1 : 0, parentExists ? 1 : 0);

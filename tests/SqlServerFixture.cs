@@ -61,6 +61,9 @@ namespace BELTARIA.Agent.Tests
 
             Execute("master", "CREATE DATABASE [BELTARIA]");
             Execute("BELTARIA", File.ReadAllText(Path.Combine(RepositoryRoot, "004_BELTARIAAgentService", "Database", "Repository.sql")));
+            // SAP Business One's common database with its company list; tests add the companies
+            Execute("master", "CREATE DATABASE [SBO-COMMON]");
+            Execute("SBO-COMMON", "CREATE TABLE SRGC (dbName nvarchar(100), cmpName nvarchar(100), versStr nvarchar(20))");
 
             string shipped = Path.Combine(RepositoryRoot, "004_BELTARIAAgentService", "Config");
             if (Directory.Exists(shipped))

@@ -201,7 +201,7 @@ namespace BELTARIA.Agent.Tests.AgentConsole
     /// objects are reached through proxies, as the console reaches the agent service.
     /// </summary>
     [Collection("SqlServer")]
-    public class ConsoleServiceTests : IDisposable
+    public class ConsoleServiceTests
     {
         private const string AdminPassword = "Admin#1";
         private const string CompanyDb = "SBODEMO_CON";
@@ -209,7 +209,6 @@ namespace BELTARIA.Agent.Tests.AgentConsole
         private static bool registered;
 
         private readonly SqlServerFixture fixture;
-        private readonly B1ServerConfig previousB1Config;
 
         public ConsoleServiceTests(SqlServerFixture fixture)
         {
@@ -217,7 +216,7 @@ namespace BELTARIA.Agent.Tests.AgentConsole
             Display.Ensure();
             Utility.ConfigurationFolder = fixture.ConfigFolder;
 
-            if (!DatabaseExists(CompanyDb))
+            if (!fixture.DatabaseExists(CompanyDb))
             {
                 fixture.Execute("master", "CREATE DATABASE [" + CompanyDb + "]");
                 fixture.Execute(CompanyDb, "CREATE TABLE CINF (Version nvarchar(20))\nGO\n"
@@ -227,28 +226,8 @@ namespace BELTARIA.Agent.Tests.AgentConsole
                     + "CREATE TABLE OCRD (CardCode nvarchar(15), CardName nvarchar(100))\nGO\n"
                     + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C20000', '  Maxi-Teq')");
             }
-            if (!DatabaseExists("SBO-COMMON"))
-            {
-                fixture.Execute("master", "CREATE DATABASE [SBO-COMMON]");
-                fixture.Execute("SBO-COMMON", "CREATE TABLE SRGC (dbName nvarchar(100), cmpName nvarchar(100), versStr nvarchar(20))");
-            }
-
-            // Task runs read the system number from the SAP Business One licence file
-            ConfigProvider<B1ServerConfig> provider = new ConfigProvider<B1ServerConfig>();
-            previousB1Config = provider.GetConfig();
-            string licence = Path.Combine(fixture.ConfigFolder, "b1-licence.txt");
-            File.WriteAllText(licence, "INSTNO=0123456789\r\nSYSTEM-NR=000000000312345678\r\n");
-            B1ServerConfig config = provider.GetConfig();
-            config.LicenseFilePath = licence;
-            provider.SetConfig(config);
-
             StartService();
             Assert.True(BELTARIAContext.Instance.Logon("admin", AdminPassword));
-        }
-
-        public void Dispose()
-        {
-            new ConfigProvider<B1ServerConfig>().SetConfig(previousB1Config);
         }
 
         /// <summary>
@@ -280,22 +259,6 @@ namespace BELTARIA.Agent.Tests.AgentConsole
                 }
             }
             return null;
-        }
-
-        private bool DatabaseExists(string database)
-        {
-            try
-            {
-                using (SqlConnection connection = new SqlConnection(fixture.ConnectionString(database)))
-                {
-                    connection.Open();
-                    return true;
-                }
-            }
-            catch (SqlException)
-            {
-                return false;
-            }
         }
 
         /// <summary>Imports a task as the backend publishes it; it waits for approval (New).</summary>

@@ -32,11 +32,6 @@ namespace BELTARIA.Agent.Tests.Service
             this.fixture = fixture;
             Utility.ConfigurationFolder = fixture.ConfigFolder;
 
-            if (!fixture.DatabaseExists("SBO-COMMON"))
-            {
-                fixture.Execute("master", "CREATE DATABASE [SBO-COMMON]");
-                fixture.Execute("SBO-COMMON", "CREATE TABLE SRGC (dbName nvarchar(100), cmpName nvarchar(100), versStr nvarchar(20))");
-            }
             if (!fixture.DatabaseExists(CompanyDb))
             {
                 fixture.Execute("master", "CREATE DATABASE [" + CompanyDb + "]");

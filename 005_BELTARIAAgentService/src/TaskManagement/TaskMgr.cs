@@ -142,14 +142,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
                 monitor = null;
             }
             taskContainer.Dispose();
-            foreach (IChannel channel in ChannelServices.RegisteredChannels)
-            {
-                IChannelReceiver receiver = channel as IChannelReceiver;
-                if (receiver != null)
-                {
-                    receiver.StopListening(null);
-                }
-            }
+            SetListening(false);
             AuditLogService.Instance.LogSystemOperation(AuditType.Information, "Stop Service", "BELTARIA Agent Service stopped");
             logger.Info("BELTARIA Agent Service stopped.");
         }
@@ -163,20 +156,33 @@ namespace BELTARIA.Agent.Service.TaskManagement
         {
             if (remotingConfigured)
             {
-                foreach (IChannel channel in ChannelServices.RegisteredChannels)
-                {
-                    IChannelReceiver receiver = channel as IChannelReceiver;
-                    if (receiver != null)
-                    {
-                        receiver.StartListening(null);
-                    }
-                }
+                SetListening(true);
                 return;
             }
             string file = Utility.ConfigurationFolder + REMOTING_CONFIG_FILE;
             logger.Info("Configuring remoting from " + file);
             RemotingConfiguration.Configure(file, false);
             remotingConfigured = true;
+        }
+
+        private static void SetListening(bool listening)
+        {
+            foreach (IChannel channel in ChannelServices.RegisteredChannels)
+            {
+                IChannelReceiver receiver = channel as IChannelReceiver;
+                if (receiver == null)
+                {
+                    continue;
+                }
+                if (listening)
+                {
+                    receiver.StartListening(null);
+                }
+                else
+                {
+                    receiver.StopListening(null);
+                }
+            }
         }
 
         #endregion

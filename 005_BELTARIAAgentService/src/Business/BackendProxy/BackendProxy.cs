@@ -3,9 +3,9 @@ using System.Net;
 using System.Text;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Logging;
-using BELTARIA.Agent.Common.Persisting;
 using BELTARIA.Agent.Service.GetTaskListWS;
 using BELTARIA.Agent.Service.GetTaskWS;
+using BELTARIA.Agent.Service.Business.Utilities;
 using BELTARIA.Agent.Service.Infrastructure;
 using BELTARIA.Agent.Service.UploadResultWS;
 
@@ -204,8 +204,7 @@ namespace BELTARIA.Agent.Service.Business.BackendProxy
 
         private static SAPChannelConfig GetSapChannel()
         {
-            ConfigProvider<ChannelConfig> provider = new ConfigProvider<ChannelConfig>();
-            return provider.GetConfig().SapChannel;
+            return BELTARIABizUtilities.GetChannelConfig().SapChannel;
         }
 
         private static void SetCredentials(System.Web.Services.Protocols.SoapHttpClientProtocol ws, string userName, string password)

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.SqlClient;
 using BELTARIA.Agent.Common.DataAccessing;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Persisting;
@@ -55,7 +57,7 @@ namespace BELTARIA.Agent.Tests
                 Assert.True(read.Invisible);
                 Assert.Equal("Backs up the company's database", read.Description);
                 Assert.Equal(5000, read.Workflow.Length);
-                Assert.Equal(1, provider.GetEntityCount("WHERE GUID = '" + task.Guid + "'"));
+                Assert.Single(provider.GetEntities("WHERE GUID = @GUID", new List<DbParameter> { new SqlParameter("@GUID", task.Guid) }, null));
 
                 dataAccesser.StartTransaction();
                 TaskEntity discarded = NewTask("Rolled back");

@@ -30,7 +30,8 @@ namespace BELTARIA.Agent.Tests.Service
         private const string BackendPassword = "Backend#1";
         private static readonly string[] ChangedConfigs =
         {
-            "BELTARIA.Agent.Service.Config.Channels.config", "BELTARIA.Agent.Service.Config.B1Server.config", "BELTARIA.Agent.Service.Record.config"
+            "BELTARIA.Agent.Service.Config.Channels.config", "BELTARIA.Agent.Service.Config.B1Server.config", "BELTARIA.Agent.Service.Record.config",
+            "BELTARIA.Agent.Service.Config.General.config"
         };
 
         private readonly SqlServerFixture fixture;
@@ -66,9 +67,10 @@ namespace BELTARIA.Agent.Tests.Service
 
             SetProperties(ChangedConfigs[0], "SAP.Enabled", "True", "SAP.S_Number", SNumber,
                 "SAP.Password", Cryptographer.SymmetricCryptographer.Encrypt(BackendPassword),
-                "SAP.URL", string.Format("http://127.0.0.1:{0}/sap/support/soap/rspws", port));
+                "SAP.URL", string.Format("http://{0}:{1}/sap/support/soap/rspws", Dns.GetHostName(), port));
 
-            ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\" \"{3}\" {4} \"{5}\" {4}",
+            // The backend is reached by this machine's name: the proxy of the General config is bypassed for loopback addresses.
+            ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" http://*:{1}/ \"{2}\" \"{3}\" {4} \"{5}\" {4}",
                 Path.Combine(SqlServerFixture.RepositoryRoot, "stubs", "Backend", "bin", "Backend.exe"), port, taskFolder, uploadFolder, SNumber, BackendPassword));
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
@@ -208,6 +210,20 @@ namespace BELTARIA.Agent.Tests.Service
             Assert.True(proxy.Ping(SNumber, BackendPassword, SNumber));
             Assert.False(proxy.Ping("S0009999999", BackendPassword, "S0009999999"));
             Assert.False(proxy.Ping(SNumber, "wrong", SNumber));
+        }
+
+        [Fact]
+        public void BackendCallsGoThroughTheEnabledProxy()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string closedPort = ((IPEndPoint)probe.LocalEndpoint).Port.ToString();
+            probe.Stop();
+
+            SetProperties(ChangedConfigs[3], "Proxy.Enabled", "True", "Proxy.Host", "127.0.0.1", "Proxy.Port", closedPort);
+            Assert.False(BackendProxy.GetInstance().Ping());
+            SetProperties(ChangedConfigs[3], "Proxy.Enabled", "False");
+            Assert.True(BackendProxy.GetInstance().Ping());
         }
     }
 }

@@ -241,14 +241,14 @@ namespace BELTARIA.Agent.Tests.Service
         /// A task file as the backend sends it: the checksum processing instruction over the
         /// Definition element.
         /// </summary>
-        private string WriteTaskFile(string guid, string steps, string workflow)
+        private string WriteTaskFile(string guid, string steps, string workflow, string category)
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(@"<Definition schema-version=""2.0""><Tasks><Task>
   <General>
     <GUID>" + guid + @"</GUID>
     <Name>Workflow " + guid + @"</Name>
-    <Category>DataCollection</Category>
+    <Category>" + category + @"</Category>
     <Priority>Medium</Priority>
     <Exclusive>Share</Exclusive>
     <ExecutionMode>ManualOnly</ExecutionMode>
@@ -277,9 +277,9 @@ namespace BELTARIA.Agent.Tests.Service
             return path;
         }
 
-        private TaskReportItem ImportApproveAndRun(string guid, string steps, string workflow)
+        private TaskReportItem ImportApproveAndRun(string guid, string steps, string workflow, string category = "DataCollection")
         {
-            string path = WriteTaskFile(guid, steps, workflow);
+            string path = WriteTaskFile(guid, steps, workflow, category);
             Assert.Single(TaskMgr.Instance.ValidateTasks(path, true));
             Assert.Single(TaskMgr.Instance.ImportTasks(path, true, true));
             Assert.True(TaskMgr.Instance.ApproveTask(guid));
@@ -341,6 +341,30 @@ namespace BELTARIA.Agent.Tests.Service
             Assert.Contains("Result=\"Failed\"", result.XmlContent);
             Assert.Contains("NoSuchTable", result.XmlContent);
             Assert.Contains("<Step Name=\"Cleanup\"", result.XmlContent);
+        }
+
+        [Fact]
+        public void SucceededHealingRunClearsTheCompanysFlag_FailedRunLeavesIt()
+        {
+            TaskMgr.Instance.CompanyManager.FindAll();
+            CompanyEntity company = TaskMgr.Instance.CompanyManager.FindByName(CompanyDb);
+            foreach (string guid in new[] { "WFHEAL0001", "WFHEAL0002" })
+            {
+                CorruptionFlagEntity flag = new CorruptionFlagEntity();
+                flag.CompanyID = company.ID;
+                flag.HealingTaskGUID = guid;
+                flag.IssueDateTime = DateTime.Now;
+                Assert.True(TaskMgr.Instance.CompanyManager.SetCorruptionFlag(company, flag));
+            }
+
+            Assert.Equal(TaskExecutionResult.Error, ImportApproveAndRun("WFHEAL0002",
+                @"<Step Type=""Sql"" TechType=""NonQuerySql"" Name=""Fix""><Content>UPDATE NoSuchTable SET Note = 'x'</Content></Step>", "", "Healing").Result);
+            Assert.Equal(TaskExecutionResult.Success, ImportApproveAndRun("WFHEAL0001",
+                @"<Step Type=""Sql"" TechType=""NonQuerySql"" Name=""Fix""><Content>INSERT INTO WFLOG (Note) VALUES ('healed')</Content></Step>", "", "Healing").Result);
+
+            Assert.Equal(new[] { "WFHEAL0002" }, company.CorruptionFlags.ConvertAll(f => f.HealingTaskGUID));
+            Assert.Equal(0, Scalar("BELTARIA", "SELECT COUNT(*) FROM CorruptionFlag WHERE HealingTaskGUID = 'WFHEAL0001'"));
+            Assert.Equal(1, Scalar("BELTARIA", "SELECT COUNT(*) FROM CorruptionFlag WHERE HealingTaskGUID = 'WFHEAL0002'"));
         }
     }
 }

@@ -216,6 +216,13 @@ namespace BELTARIA.Agent.Service.TaskManagement
 
                     TaskReportItem reportItem = ExecuteByDatabase(company.DbName);
                     reportItems.Add(reportItem);
+                    // A healing task that succeeded in the company clears the company's flag that names it.
+                    if (Entity.Category == TaskCategory.Healing && reportItem.Result == TaskExecutionResult.Success)
+                    {
+                        CorruptionFlagEntity flag = new CorruptionFlagEntity();
+                        flag.HealingTaskGUID = Entity.Guid;
+                        TaskMgr.Instance.CompanyManager.ResetCorruptionFlag(company, flag);
+                    }
                 }
 
                 report.Items = reportItems;

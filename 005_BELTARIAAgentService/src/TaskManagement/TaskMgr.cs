@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Data.SqlClient;
 using System.IO;
 using System.Runtime.Remoting;
@@ -305,7 +306,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             }
             using (DataAccesser da = new SqlDataAccesser())
             {
-                return new ArrayList(new ResultProvider(da).GetEntities("WHERE TaskID = " + task.ID, null, null, "ORDER BY CreateTime DESC"));
+                return new ArrayList(new ResultProvider(da).GetEntities("WHERE TaskID = @TaskID", new List<DbParameter> { new SqlParameter("@TaskID", task.ID) }, "ORDER BY CreateTime DESC"));
             }
         }
 
@@ -678,7 +679,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             using (DataAccesser da = new SqlDataAccesser())
             {
                 List<ResultEntity> results = new ResultProvider(da).GetEntities(
-                    "WHERE TaskID = " + taskID + " AND Status = " + (int)status, null, null, "ORDER BY CreateTime DESC");
+                    "WHERE TaskID = @TaskID AND Status = @Status", new List<DbParameter> { new SqlParameter("@TaskID", taskID), new SqlParameter("@Status", (int)status) }, "ORDER BY CreateTime DESC");
                 return results.Count > 0 ? results[0] : null;
             }
         }

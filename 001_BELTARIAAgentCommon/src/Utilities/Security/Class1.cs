@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -243,9 +244,9 @@ namespace BELTARIA.Agent.Common.Persisting
 			return this.dataAccesser.ExecuteNonQueryScript(deleteScript).Success;
 		}
 
-		private List<T> QueryEntities(string sql)
+		private List<T> QueryEntities(string sql, List<DbParameter> parameters = null)
 		{
-			QueryDataResult queryDataResult = this.dataAccesser.ExecuteQueryScript(sql);
+			QueryDataResult queryDataResult = this.dataAccesser.ExecuteQueryScript(sql, parameters);
 			if (queryDataResult == null)
 			{
 				throw new PersistException("Invalid Query data result");
@@ -287,6 +288,15 @@ namespace BELTARIA.Agent.Common.Persisting
 				(orderByClause == null) ? "" : orderByClause
 			}));
 			return this.QueryEntities(Mapper.CreateInstance(typeof(T)).GetSelectScript(pageSize, pageIndex, whereClause, orderByClause, ascending));
+		}
+
+		/// <summary>
+		/// The entities that a where clause with parameters (e.g. "WHERE TaskID = @TaskID") selects
+		/// </summary>
+		public List<T> GetEntities(string whereClause, List<DbParameter> parameters, string orderByClause)
+		{
+			EntityProvider<T>.logger.Debug(string.Format("Get entities:\r\nWhere Clause={0}, \r\nOrderBy Clause={1}", whereClause, orderByClause));
+			return this.QueryEntities(Mapper.CreateInstance(typeof(T)).GetSelectScript(whereClause, null, null, orderByClause), parameters);
 		}
 
 		public List<T> GetEntities(string whereClause)

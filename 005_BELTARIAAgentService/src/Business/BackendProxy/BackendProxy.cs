@@ -3,6 +3,7 @@ using System.Net;
 using System.Text;
 using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Logging;
+using BELTARIA.Agent.Common.Persisting;
 using BELTARIA.Agent.Service.GetTaskListWS;
 using BELTARIA.Agent.Service.GetTaskWS;
 using BELTARIA.Agent.Service.Business.Utilities;
@@ -207,10 +208,23 @@ namespace BELTARIA.Agent.Service.Business.BackendProxy
             return BELTARIABizUtilities.GetChannelConfig().SapChannel;
         }
 
+        /// <summary>
+        /// The backend account and, when the General config enables a proxy, the proxy (with the
+        /// proxy user's credentials when one is set)
+        /// </summary>
         private static void SetCredentials(System.Web.Services.Protocols.SoapHttpClientProtocol ws, string userName, string password)
         {
             ws.Credentials = new NetworkCredential(userName, password);
             ws.PreAuthenticate = true;
+            Proxy proxy = new ConfigProvider<GeneralConfig>().GetConfig().Proxy;
+            if (proxy.Enabled)
+            {
+                ws.Proxy = new WebProxy(proxy.Host, proxy.Port);
+                if (!string.IsNullOrEmpty(proxy.UserName))
+                {
+                    ws.Proxy.Credentials = new NetworkCredential(proxy.UserName, proxy.Password);
+                }
+            }
         }
     }
 }

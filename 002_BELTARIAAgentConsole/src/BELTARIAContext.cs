@@ -150,7 +150,8 @@ namespace BELTARIA.Agent.Console
             catch (Exception ex)
             {
                 LogManager.Logger.Warning("Open help document failed: " + filePath, ex);
-                MessageHelper.ShowError(string.Format(GeneralResources.System_Error_HelpNotFound, filePath));
+                // The file is there: the system's own error tells why it did not open.
+                MessageHelper.ShowError(ex.Message);
             }
         }
     }

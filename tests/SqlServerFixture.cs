@@ -41,10 +41,7 @@ namespace BELTARIA.Agent.Tests
             Directory.CreateDirectory(DataFolder);
             Directory.CreateDirectory(ConfigFolder);
 
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = FreePort();
 
             ProcessStartInfo start = new ProcessStartInfo("mono",
                 string.Format("\"{0}\" --address 127.0.0.1 --port {1} --data \"{2}\" --login {3} --password \"{4}\"",
@@ -89,6 +86,16 @@ namespace BELTARIA.Agent.Tests
             B1ServerConfig config = provider.GetConfig();
             config.LicenseFilePath = licence;
             provider.SetConfig(config);
+        }
+
+        /// <summary>A local TCP port where nothing listens now.</summary>
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         public bool DatabaseExists(string database)

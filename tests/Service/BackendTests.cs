@@ -60,10 +60,7 @@ namespace BELTARIA.Agent.Tests.Service
             File.WriteAllText(licence, "SYSTEM-NR=0020012345\r\n");
             SetProperties(ChangedConfigs[1], "LicenseFilePath", licence);
 
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = SqlServerFixture.FreePort();
 
             SetProperties(ChangedConfigs[0], "SAP.Enabled", "True", "SAP.S_Number", SNumber,
                 "SAP.Password", Cryptographer.SymmetricCryptographer.Encrypt(BackendPassword),
@@ -215,12 +212,7 @@ namespace BELTARIA.Agent.Tests.Service
         [Fact]
         public void BackendCallsGoThroughTheEnabledProxy()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string closedPort = ((IPEndPoint)probe.LocalEndpoint).Port.ToString();
-            probe.Stop();
-
-            SetProperties(ChangedConfigs[3], "Proxy.Enabled", "True", "Proxy.Host", "127.0.0.1", "Proxy.Port", closedPort);
+            SetProperties(ChangedConfigs[3], "Proxy.Enabled", "True", "Proxy.Host", "127.0.0.1", "Proxy.Port", SqlServerFixture.FreePort().ToString());
             Assert.False(BackendProxy.GetInstance().Ping());
             SetProperties(ChangedConfigs[3], "Proxy.Enabled", "False");
             Assert.True(BackendProxy.GetInstance().Ping());

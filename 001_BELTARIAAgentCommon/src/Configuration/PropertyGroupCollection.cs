@@ -42,7 +42,7 @@ namespace BELTARIA.Agent.Common.Configuration
                 if (BaseGet(index) != null)
                     this.Remove(this[index]);
 
-                PropertyCollection element = new PropertyCollection();
+                PropertyCollection element = value ?? new PropertyCollection();
                 element.Name = index;
                 BaseAdd(element);
             }

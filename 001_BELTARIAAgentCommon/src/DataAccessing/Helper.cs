@@ -115,7 +115,7 @@ XmlEscape(value));
                 strBuilder.AppendLine(string.Format(
 @"<Result Status=""{0}"" Type=""Data"">
         {1}{2}
-</Result>", Success ? "Succeed" : "Failed", "<Message>" + Message + "</Message>", tableBuilder.ToString().Trim()));
+</Result>", Success ? "Succeed" : "Failed", "<Message>" + XmlEscape(Message) + "</Message>", tableBuilder.ToString().Trim()));
             }
 
 
@@ -125,7 +125,7 @@ XmlEscape(value));
                 strBuilder.Append(string.Format(
 @"<Result Status=""{0}"" Type=""Data"">
         {1}{2}
-</Result>", Success ? "Succeed" : "Failed", "<Message>" + Message + "</Message>", ""));
+</Result>", Success ? "Succeed" : "Failed", "<Message>" + XmlEscape(Message) + "</Message>", ""));
             }
             #endregion
 

@@ -1335,7 +1335,7 @@ namespace BELTARIA.Agent.Common.DataAccessing
 					this.selectedRowCount++;
 				}
 				// The same Success and Message are written into every Result element.
-				stringBuilder.AppendLine(string.Format("<Result Status=\"{0}\" Type=\"Data\">\r\n        {1}{2}\r\n</Result>", this.Success ? "Succeed" : "Failed", "<Message>" + this.Message + "</Message>", stringBuilder2.ToString().Trim()));
+				stringBuilder.AppendLine(string.Format("<Result Status=\"{0}\" Type=\"Data\">\r\n        {1}{2}\r\n</Result>", this.Success ? "Succeed" : "Failed", "<Message>" + this.XmlEscape(this.Message) + "</Message>", stringBuilder2.ToString().Trim()));
 			}
 			while (reader.NextResult());
 			return stringBuilder.ToString();

@@ -82,6 +82,12 @@ namespace BELTARIA.Agent.Tests.Service
             ChannelConfig saved = new ConfigProvider<ChannelConfig>().GetConfig();
             Assert.Equal(300, saved.DirectoryChannel.MaximumSize);
             Assert.Equal(channels.EmailChannel.SmtpServer, saved.EmailChannel.SmtpServer);
+
+            // The console saves a copy of the General settings; those it shows no box for stay
+            configService.GenConfig = (GeneralConfig)configService.GenConfig.Clone();
+            GeneralConfig general = new ConfigProvider<GeneralConfig>().GetConfig();
+            Assert.Equal(7, general.FullBackupInterval);
+            Assert.Equal(100, general.RejectedResultMaxSize);
         }
     }
 }

@@ -206,6 +206,9 @@ namespace BELTARIA.Agent.Common.Entities
         {
             GeneralConfig clone = new GeneralConfig();
 
+            clone.fullBackupInterval = fullBackupInterval;
+            clone.sumLogfileLimitedMaxSize = sumLogfileLimitedMaxSize;
+            clone.rejectedResultMaxSize = rejectedResultMaxSize;
             clone.sharedFolder = sharedFolder;
             clone.language = language;
             // Notification and Proxy are cloned, so the copy's sub-settings change independently.

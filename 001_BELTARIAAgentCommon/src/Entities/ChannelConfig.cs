@@ -91,9 +91,8 @@ namespace BELTARIA.Agent.Common.Entities
         }
 
         /// <summary>
-        /// Writes back only changed properties of channels that are new or dirty. Some properties
-        /// have no write-back here, namely Directory MinimumSize and PercentToFree and the vendor
-        /// UserName, so their changes are never saved to the section.
+        /// Writes back only changed properties of channels that are new or dirty. The vendor
+        /// UserName has no write-back here, so an empty stored name keeps following S_Number.
         /// </summary>
         protected override void ObjectToConfig()
         {
@@ -110,6 +109,14 @@ namespace BELTARIA.Agent.Common.Entities
                 if (directoryChannel.IsPropertyChanged("MaximumSize"))
                 {
                     Section["Directory.MaximumSize"] = directoryChannel.MaximumSize.ToString();
+                }
+                if (directoryChannel.IsPropertyChanged("MinimumSize"))
+                {
+                    Section["Directory.MinimumSize"] = directoryChannel.MinimumSize.ToString();
+                }
+                if (directoryChannel.IsPropertyChanged("PercentToFree"))
+                {
+                    Section["Directory.PercentToFree"] = directoryChannel.PercentToFree.ToString();
                 }
             }
             if (emailChannel.IsNew || emailChannel.IsDirty)

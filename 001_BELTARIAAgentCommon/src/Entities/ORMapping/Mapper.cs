@@ -321,6 +321,9 @@ namespace BELTARIA.Agent.Common.Entities.ORMapping
                 }
             }
 
+            PropertyInfo keyProperty = helper.GetKeyProperty(entityType);
+            string keyColumn = keyProperty == null ? "ID" : GetColumnName(keyProperty);
+
             return string.Format(@"
 SELECT T.* FROM 
     (
@@ -330,12 +333,12 @@ SELECT T.* FROM
              {2} -- Where clause
              {3} -- Order By clause
     ) AS T
-    WHERE T.ID NOT IN
-    (    SELECT  TOP {4} ID -- PageCount * PageIndex
+    WHERE T.{5} NOT IN
+    (    SELECT  TOP {4} {5} -- PageCount * PageIndex
          FROM {1}
         {2} 
         {3}
-)", pageSize * pageIndex, GetTableName(), whereClause, orderByClause, pageSize * (pageIndex - 1));
+)", pageSize * pageIndex, GetTableName(), whereClause, orderByClause, pageSize * (pageIndex - 1), keyColumn);
         }
 
         /// <summary>

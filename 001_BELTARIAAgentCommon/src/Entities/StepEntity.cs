@@ -329,7 +329,15 @@ namespace BELTARIA.Agent.Common.Entities
         [ChildEntity()]
         public List<StepParameterEntity> Parameters
         {
-            get { return this.parameters; }
+            get
+            {
+                if (this.parameters == null)
+                {
+                    this.parameters = new List<StepParameterEntity>();
+                }
+
+                return this.parameters;
+            }
             set
             {
                 UpdateProperty<StepParameterEntity>("parameters", value);

@@ -637,6 +637,20 @@ namespace BELTARIA.Agent.Common.Entities
             //load task schedule
             this.Schedule.Load(xmlNode.SelectSingleNode("Schedule"));
 
+            //load task channels
+            XmlNode channelsNode = xmlNode.SelectSingleNode("Channels");
+            if (channelsNode != null)
+            {
+                this.Channels = new List<TaskChannelEntity>();
+                foreach (XmlNode node in channelsNode.ChildNodes)
+                {
+                    if (node.NodeType != XmlNodeType.Element) continue;
+                    TaskChannelEntity channel = new TaskChannelEntity();
+                    channel.Load(node);
+                    this.Channels.Add(channel);
+                }
+            }
+
 
             //load task params
             XmlNodeList nodes = xmlNode.SelectNodes("Parameters/Parameter");
@@ -657,6 +671,17 @@ namespace BELTARIA.Agent.Common.Entities
                 step.Load(node);
                 this.Steps.Add(step);
             }
+
+            //load workflow, written raw after the known elements
+            StringBuilder workflowXml = new StringBuilder();
+            string[] knownElements = new string[] { "General", "Validity", "Schedule", "Channels", "Parameters", "Steps" };
+            foreach (XmlNode node in xmlNode.ChildNodes)
+            {
+                if (node.NodeType == XmlNodeType.Whitespace) continue;
+                if (node.NodeType == XmlNodeType.Element && Array.IndexOf(knownElements, node.Name) >= 0) continue;
+                workflowXml.Append(node.OuterXml);
+            }
+            if (workflowXml.Length > 0) this.Workflow = workflowXml.ToString();
 
             return this;
 

@@ -208,9 +208,9 @@ namespace BELTARIA.Agent.Common.Logging
 			
             try
             {
-                // OpenOrCreate does not truncate: if the name already exists, writing starts at
-                // offset 0 over the old content.
-                writer = new StreamWriter(new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.ReadWrite));
+                // Append keeps existing content: if the name already exists, writing continues at
+                // the end of the old content.
+                writer = new StreamWriter(new FileStream(fileName, FileMode.Append, FileAccess.Write));
                 // Flushing each line keeps the stream length current for the size check and keeps
                 // entries on disk.
                 writer.AutoFlush = true;
@@ -220,7 +220,7 @@ namespace BELTARIA.Agent.Common.Logging
                 throw new LogException("Failed to create log file", e);
             }
 
-            // Called after the writer exists because it writes through WriteEntry.
+            // Called after the writer exists because it writes through the writer.
             WriteInitialMessage(fileName);
         }
 
@@ -230,7 +230,7 @@ namespace BELTARIA.Agent.Common.Logging
 
             string logEntry = formatter.Format(this.GetType().FullName + ".CreateLogFile",DateTime.Now, LogLevel.Info, message, null);
 
-            WriteEntry(LogLevel.Info, logEntry);
+            writer.WriteLine(logEntry);
         }
 
         protected string GenerateNewFileName()

@@ -119,9 +119,12 @@ namespace BELTARIA.Agent.Common.Persisting
             restult &= DeleteCorruptionFlags(company);
 
             // reset ID after delete, other wise when the entity was saved again, it turns to update statement that will result update failed.
-            foreach (DBEntity child in company.CorruptionFlags)
+            if (company.CorruptionFlags != null)
             {
-                child.ID = 0;
+                foreach (DBEntity child in company.CorruptionFlags)
+                {
+                    child.ID = 0;
+                }
             }
 
             return restult;

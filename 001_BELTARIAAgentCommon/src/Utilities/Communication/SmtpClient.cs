@@ -85,6 +85,7 @@ namespace BELTARIA.Agent.Common.Utilities.Communication
             smtpClient.Send(message);
             // The next message starts empty: recipients, subject, body and attachments are all
             // cleared by replacing the message.
+            message.Dispose();
             message = new MailMessage();
         }
 

@@ -74,7 +74,7 @@ namespace BELTARIA.Agent.Common.Utilities.Threading
             // does not exit immediately.
             this.IsRunning = true;
             this.innerThread.Start();
-            return false;
+            return true;
         }
 
         /// <summary>

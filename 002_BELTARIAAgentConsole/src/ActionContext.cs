@@ -35,6 +35,8 @@ namespace BELTARIA.Agent.Console {
                 case "View":
                     // Drops the leading "View" segment and parses the rest again, so
                     // "View\Tasks\X" builds the same context as "Tasks\X".
+                    if(part.Length < 2)
+                        throw new ArgumentException("Invalid ActionContext, parameters:" + parameters);
                     return ActionContext.Create(parameters.Substring(parameters.IndexOf('\\') + 1));
                 // Configuration.XXX
                 case "Configuration":

@@ -278,7 +278,7 @@ namespace BELTARIA.Agent.Console.Controls.Config
         /// <returns>true if it is valid or false</returns>
         public override bool IsValid()
         {
-            if (ckDirectory.Checked)
+            if (ckDirectory.Checked && !string.IsNullOrEmpty(txtResultFolder.Text))
             {
                 // Check the maximum directory size against the free space on the server.
                 string sPartion = txtResultFolder.Text.Substring(0, 1);

@@ -165,7 +165,7 @@ namespace BELTARIA.Agent.Console.Controls
             }
 
             DataGridViewRow row = this.grdTaskResults.Rows[rowIndex];
-            ResultEntity result = this.resultHandler.GetResult(int.Parse((string)row.Cells["colTaskResults_Id"].Value));
+            ResultEntity result = this.resultHandler.GetResult(int.Parse(row.Cells["colTaskResults_Id"].Value.ToString()));
             this.resultHandler.ViewHTMLReport(result);
         }
 
@@ -297,13 +297,13 @@ namespace BELTARIA.Agent.Console.Controls
 
             RSPUIHelper.DisplayButtons(allResultActionButtons, actionButtons, resultActionButtonLocationList);
 
-            // Grid visibility follows the button count, not the row count. For example, rows with
-            // no selection under a filter other than ToBeConfirmed, Rejected or Outbox give zero
-            // buttons, which hides the grid and shows the empty message.
+            // The button strip follows the button count, while grid visibility follows the row
+            // count. Any button implies at least one row, so the empty message never shows
+            // together with the button strip.
             bool displayActionArea = actionButtons.Count > 0;
             this.plButtonArea.Visible = displayActionArea;
-            this.grdTaskResults.Visible = displayActionArea;
-            this.lblEmptyMessage.Visible = !displayActionArea;
+            this.grdTaskResults.Visible = hasResult;
+            this.lblEmptyMessage.Visible = !hasResult;
         }
 
         private void grdTaskResults_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

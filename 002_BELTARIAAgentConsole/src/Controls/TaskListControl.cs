@@ -702,12 +702,13 @@ namespace BELTARIA.Agent.Console.Controls
             #region Config Control Visibility
 
             // View is added whenever a task is selected, so this is true exactly when a selection
-            // exists; with no selection, or an empty list, the grid and button bar hide and the
-            // empty message shows.
+            // exists; with no selection the button bar hides, and the grid hides and the empty
+            // message shows only when the list has no rows.
             bool show = visibleButtons.Count > 0;
+            bool hasTasks = grdTasks.Rows.Count > 0;
             plButtons.Visible = show;
-            grdTasks.Visible = show;
-            lblEmptyMessage.Visible = !show;
+            grdTasks.Visible = hasTasks;
+            lblEmptyMessage.Visible = !hasTasks;
 
             #endregion
         }

@@ -194,7 +194,7 @@ namespace BELTARIA.Agent.Console.Wizards
             // Releases the worker waiting in UserConfirm. It must happen on every Next click on
             // this stage, or the task thread never continues.
             this.userConfirmEvent.Set();
-            this.ctrlUserConfirm.BringToFront();
+            this.ctrlHealingExecution.BringToFront();
             stage = WizardStage.Executing;
             this.RefreshButtons();
         }

@@ -933,12 +933,11 @@ GROUP BY T0.VersionNum order by StartDate DESC
                             string tempSpace = (string)reader["TotDskSpac"];
                             if (tempSpace != null && tempSpace.Length > 0)
                             {
-                                // SEWHW stores sizes as text with a one-letter unit suffix, such
-                                // as "13509MB". Only the last character is cut here, and Trim does
-                                // not remove the "M", so the conversion throws for that form. The
-                                // catch below then logs the error and keeps the WMI rows already
-                                // collected.
-                                tempSpace = tempSpace.Substring(0, tempSpace.Length - 1).Trim();
+                                // SEWHW stores sizes as text with a two-letter unit suffix, such
+                                // as "13509MB". The last two characters are cut here. On a
+                                // conversion failure the catch below logs the error and keeps the
+                                // WMI rows already collected.
+                                tempSpace = tempSpace.Substring(0, tempSpace.Length - 2).Trim();
                                 // Megabytes are divided by 1024 to give gigabytes, so 13509 / 1024
                                 // = 13.19.
                                 Decimal size = Convert.ToDecimal(tempSpace) / (decimal)1024;
@@ -948,7 +947,7 @@ GROUP BY T0.VersionNum order by StartDate DESC
                             tempSpace = (string)reader["FreDskSpac"];
                             if (tempSpace != null && tempSpace.Length > 0)
                             {
-                                tempSpace = tempSpace.Substring(0, tempSpace.Length - 1).Trim();
+                                tempSpace = tempSpace.Substring(0, tempSpace.Length - 2).Trim();
                                 Decimal size = Convert.ToDecimal(tempSpace) / (decimal)1024;
                                 diskInfo.FreeSpace = decimal.Round(size, 2);
                             }
@@ -956,7 +955,7 @@ GROUP BY T0.VersionNum order by StartDate DESC
                             tempSpace = (string)reader["UseDskSpac"];
                             if (tempSpace != null && tempSpace.Length > 0)
                             {
-                                tempSpace = tempSpace.Substring(0, tempSpace.Length - 1).Trim();
+                                tempSpace = tempSpace.Substring(0, tempSpace.Length - 2).Trim();
                                 Decimal size = Convert.ToDecimal(tempSpace) / (decimal)1024;
                                 diskInfo.UsedSpace = decimal.Round(size, 2);
                             }
@@ -2211,10 +2210,10 @@ ORDER BY F_RefDate DESC"));
                     return false;
                 }
 
-                // The test file name is joined directly to FullName, with no separator. For
-                // "C:\Temp" this creates a file in C:\, not inside Temp. A write probe proves
-                // write access only where the file is actually created.
-                string testFile = di.FullName + Guid.NewGuid().ToString() + DateTime.Now.ToString("yyyyMMddHHmmss.txt");
+                // The test file name is combined with FullName, so for "C:\Temp" the file is
+                // created inside Temp. A write probe proves write access only where the file is
+                // actually created.
+                string testFile = Path.Combine(di.FullName, Guid.NewGuid().ToString() + DateTime.Now.ToString("yyyyMMddHHmmss.txt"));
 
                 // CreateNew fails if the file already exists. The GUID in the name makes a clash
                 // very unlikely.

@@ -179,6 +179,7 @@ namespace BELTARIA.Agent.Tests.Service
             string file = Path.Combine(folder, guid + ".xml");
             File.WriteAllText(file, TaskXml(guid, 1));
             Task task = TaskMgr.Instance.ImportTasks(file, false, true)[0];
+            task.Entity.Name = "R&D " + guid;
 
             ResultEntity result = new ResultEntity { TaskID = task.Entity.ID, Name = task.Name, DbName = "SBODEMOUS", Status = ResultStatus.Approved, XmlContent = "<Result>42</Result>" };
             using (DataAccesser dataAccesser = new SqlDataAccesser())
@@ -194,6 +195,7 @@ namespace BELTARIA.Agent.Tests.Service
             XmlDocument uploaded = new XmlDocument();
             uploaded.Load(uploads[0]);
             Assert.Equal("0020012345", uploaded.SelectSingleNode("/TASKRESULT/SYSTEMNUMBER").InnerText);
+            Assert.Equal("R&D " + guid, uploaded.SelectSingleNode("/TASKRESULT/NAME").InnerText);
             Assert.Equal("<Result>42</Result>", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(uploaded.SelectSingleNode("/TASKRESULT/RESULTDATA").InnerText)));
             Assert.Equal(ResultStatus.Uploaded, TaskMgr.Instance.GetResultsByID(result.ID).Status);
             Assert.Equal(ResultUploadStatus.Successful, new ConfigProvider<LastRecordConfig>().GetConfig().UploadResultStatus);

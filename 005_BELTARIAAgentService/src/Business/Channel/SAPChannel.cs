@@ -34,7 +34,6 @@ namespace BELTARIA.Agent.Service.Business.Channel
 		protected override DistributionResult DistributeResult(ResultEntity result, System.Collections.Generic.IList<string> destinations)
 		{
 			logger.Debug("Distribute task result by SAP channel");
-			string taskResult = RenderUploadContent(result);
 			string EXV_MSGNO = "";
 			TaskMgr mgr = TaskMgr.Instance;
 			TaskEntity task = mgr.GetTaskEntityByID(result.TaskID);
@@ -44,6 +43,7 @@ namespace BELTARIA.Agent.Service.Business.Channel
 			{
 				return new DistributionResult(ChannelType.SAP, DistributionStatus.None);
 			}
+			string taskResult = RenderUploadContent(result);
 			bool uploadResultSuccessfully = false;
 			try
 			{
@@ -113,9 +113,9 @@ namespace BELTARIA.Agent.Service.Business.Channel
 
 			LogManager.Logger.Info(string.Format("RenderUploadContent before uploading, TaskID={0}, Version={1}, ResultID={2}, SystemNumber={3}", task.Guid, task.Version, newResultID, B1ServerProxy.B1ServerProxy.GetSysNumber()));
 
-			// Values are inserted without XML escaping, so markup characters in the task name or
-			// category go into the document unchanged. The result data is Base64 and holds no such
-			// characters.
+			// The task name and the file name made from the result name are XML-escaped before they
+			// go into the document. The category is an enum name and the result data is Base64, so
+			// neither holds markup characters.
 			string content = string.Format(
 				"<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n" +
 				  "<TASKRESULT>\r\n" +
@@ -135,10 +135,10 @@ namespace BELTARIA.Agent.Service.Business.Channel
 					task.Version,
 					newResultID,
 					B1ServerProxy.B1ServerProxy.GetSysNumber(),
-					task.Name,
+					System.Security.SecurityElement.Escape(task.Name),
 					task.Category,
 					"1",
-					result.ToFileName(),
+					System.Security.SecurityElement.Escape(result.ToFileName()),
 					"xml",
 					sentTime,
 					EncodedResultContent(result.XmlContent));

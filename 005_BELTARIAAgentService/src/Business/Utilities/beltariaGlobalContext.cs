@@ -47,7 +47,7 @@ namespace BELTARIA.Agent.Service.Business.Utilities
 
         public static string GetInstallNum()
         {
-            return strDBType;
+            return null;
         }
 
         public static  void SetInstallNum()

@@ -62,9 +62,8 @@ namespace BELTARIA.Agent.Service.Infrastructure
             // they were written.
             foreach (TxRecord record in transactionItems)
             {
-                // Every record is rolled back with the failing step's source, not the source saved
-                // in that record.
-                record.Transaction.rollback(source);
+                // Every record is rolled back with the source saved in that record.
+                record.Transaction.rollback(record.Source);
             }
             // The history is cleared only after every rollback returns; if one throws, the
             // remaining records stay on the stack.

@@ -114,6 +114,11 @@ namespace BELTARIA.Agent.Tests.Service
 
             Assert.Equal(new[] { "A", "B" }, stepsRun);
             Assert.Equal("yes", context.GetParameterValue("flag"));
+
+            // Without a return parameter the return still ends the sub
+            Run(@"<Workflow><Main><call-sub name=""S""/><call-step name=""B""/></Main>
+  <Sub name=""S""><call-step name=""A""/><return value=""yes""/><call-step name=""C""/></Sub></Workflow>", "a", out stepsRun, "A", "B", "C");
+            Assert.Equal(new[] { "A", "B" }, stepsRun);
         }
 
         [Fact]
@@ -185,6 +190,13 @@ namespace BELTARIA.Agent.Tests.Service
 
             Assert.Equal(new[] { "A", "H" }, stepsRun);
             Assert.False(context.IsKeepSuccess);
+
+            // An error the sub's own onerror-step handled is not handled again by its caller
+            context = Run(@"<Workflow><Main onerror-sub=""E""><call-sub name=""S""/><call-step name=""B""/></Main>
+  <Sub name=""S"" onerror-step=""H""><call-step name=""A""/></Sub><Sub name=""E""><call-step name=""X""/></Sub></Workflow>",
+                "a", out stepsRun, "!A", "H", "B", "X");
+            Assert.Equal(new[] { "A", "H", "B" }, stepsRun);
+            Assert.False(context.HasException);
 
             // Without any handler the error stays: the task reports it.
             context = Run(@"<Workflow><Main><call-step name=""A""/><call-step name=""B""/></Main></Workflow>", "a", out stepsRun, "!A", "B");

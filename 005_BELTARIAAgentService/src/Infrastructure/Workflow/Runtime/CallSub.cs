@@ -76,12 +76,13 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime
                 {
                     break;
                 }
-                // Without a return parameter, a return statement does not end the sub here, and
-                // later statements still run.
-                if (statement is ReturnEntity && callEntity.ReturnParameter.Length > 0)
+                // A return statement ends the sub; its value is stored only when a return
+                // parameter is given.
+                if (statement is ReturnEntity)
                 {
-                    context.SetParameterValue(callEntity.ReturnParameter,
-                        (statement as ReturnEntity).ReturnValue);
+                    if (callEntity.ReturnParameter.Length > 0)
+                        context.SetParameterValue(callEntity.ReturnParameter,
+                            (statement as ReturnEntity).ReturnValue);
                     break;
                 }
                 
@@ -99,6 +100,7 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Runtime
                             LogManager.Logger.Debug(string.Format("Perform onerror-step {0}", handler.HandlerName));
                             try
                             {
+                                context.Exception = null;
                                 result += OnErrorToStep(context, handler);
                             }
                             catch (Exception ex)

@@ -87,6 +87,7 @@ namespace BELTARIA.Agent.Service.Infrastructure
                logEntity.Type);
 
             logger.Audit(s);
+            LogToDatabase(dao, logEntity);
         }
 
         /// <summary>

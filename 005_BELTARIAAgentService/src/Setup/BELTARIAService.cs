@@ -127,7 +127,9 @@ namespace BELTARIA.Agent.Service.Setup
 
 	private static bool HasCommandSeparator(string text)
 	{
-	    return text.IndexOfAny(new char[] { '&', '|', '<', '>', '^', '\r', '\n' }) > -1;
+	    int quoteCount = text.Split('"').Length - 1;
+	    return quoteCount % 2 != 0
+	        || text.IndexOfAny(new char[] { '&', '|', '<', '>', '^', '\r', '\n' }) > -1;
 	}
 
 	/// <summary>

@@ -197,7 +197,7 @@ namespace BELTARIA.Agent.Service.TaskManagement
             // share a file name, and NOINIT appends the second set to that file instead of
             // overwriting it.
             string suffix = DateTime.Now.ToString("yyMMddHHmmss");
-            if (comEntity != null)
+            if (comEntity != null && comEntity.BackupPath != null)
             {
                 // Adds the separator so the file name joins the folder, e.g. "D:\Bak" and "SBO"
                 // give "D:\Bak\SBO_Full_<stamp>_by_beltaria.bak".

@@ -42,6 +42,8 @@ namespace BELTARIA.Agent.Service.TaskManagement
         private bool isOutOfSchedule = false;
         //if this task is running, this flag should be set
         private bool isRunning = false;
+        //guards the collision check and the running flag across tasks
+        private static readonly object collisionLock = new object();
         protected static ILogger logger = LogManager.Logger;
 
         //Task runtime properties that applies to all the types of tasks
@@ -273,13 +275,16 @@ namespace BELTARIA.Agent.Service.TaskManagement
             // Set before the collision check, so InstanceRunTime shows the attempt time even when
             // the run is rejected.
             dtBegin = DateTime.Now;
-            CheckCollision();
-            logger.Info(string.Format("[{0}] Validating...", NameForLogger));
-            ValidationService.Instance.ValidateSystem(taskEntity);
-            InitMembers();
-            // From here on, the finally block always clears IsRunning and runs the derived
-            // clean-up, even if SubExecute throws.
-            IsRunning = true;
+            lock (collisionLock)
+            {
+                CheckCollision();
+                logger.Info(string.Format("[{0}] Validating...", NameForLogger));
+                ValidationService.Instance.ValidateSystem(taskEntity);
+                InitMembers();
+                // From here on, the finally block always clears IsRunning and runs the derived
+                // clean-up, even if SubExecute throws.
+                IsRunning = true;
+            }
             try
             {
                 // Runtime properties must exist before SubExecute so steps can resolve them

@@ -28,9 +28,12 @@ namespace BELTARIA.Agent.Service.TaskManagement
         {
             get
             {
-                if (!UpToDate)
+                lock (tasks)
                 {
-                    Refresh();
+                    if (!UpToDate)
+                    {
+                        Refresh();
+                    }
                 }
 
                 return tasks; 

@@ -1,25 +1,8 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
-using System.Diagnostics;
-using System.IO;
-using System.Reflection;
-using System.Security;
-using System.Security.Cryptography;
-using System.Text;
-using System.Threading;
-using System.Xml;
 using BELTARIA.Agent.Common.Configuration;
 using BELTARIA.Agent.Common.DataAccessing;
-using BELTARIA.Agent.Common.Entities;
 using BELTARIA.Agent.Common.Entities.ORMapping;
-using BELTARIA.Agent.Common.Logging;
-using BELTARIA.Agent.Common.Persisting;
 using BELTARIA.Agent.Common.Utilities.Security;
-using BELTARIA.Agent.Common.Utilities.Threshold;
-using BELTARIA.Agent.Service.Business.Config.Channel;
 
 namespace BELTARIA.Agent.Common.Utilities
 {

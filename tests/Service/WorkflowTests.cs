@@ -230,8 +230,8 @@ namespace BELTARIA.Agent.Tests.Service
                     + "INSERT INTO CINF (Version) VALUES ('880001')\nGO\n"
                     + "CREATE TABLE OADM (CompnyName nvarchar(100), CompnyAddr nvarchar(100))\nGO\n"
                     + "INSERT INTO OADM (CompnyName, CompnyAddr) VALUES ('Workflow Demo', 'Main Street 1')\nGO\n"
-                    + "CREATE TABLE OCRD (CardCode nvarchar(15), CardName nvarchar(100))\nGO\n"
-                    + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C20000', 'Maxi-Teq')\nGO\n"
+                    + "CREATE TABLE OCRD (CardCode nvarchar(15), CardName nvarchar(100), CreateDate datetime)\nGO\n"
+                    + "INSERT INTO OCRD (CardCode, CardName, CreateDate) VALUES ('C20000', 'Maxi-Teq', '2024-03-04 15:30:00')\nGO\n"
                     + "INSERT INTO OCRD (CardCode, CardName) VALUES ('C30000', 'Microchips')\nGO\n"
                     + "CREATE TABLE WFLOG (Note nvarchar(100))");
             }
@@ -311,7 +311,7 @@ namespace BELTARIA.Agent.Tests.Service
             TaskReportItem item = ImportApproveAndRun("WFRUN00001",
                 @"<Step Type=""Sql"" TechType=""QuerySql"" Name=""Count""><Content>SELECT @customers = COUNT(*) FROM OCRD</Content>
       <Parameters><Parameter Ref=""@customers"" Type=""Output"" /></Parameters></Step>
-    <Step Type=""Sql"" TechType=""QuerySql"" Name=""Customers""><Content>SELECT CardCode, CardName FROM OCRD ORDER BY CardCode</Content></Step>
+    <Step Type=""Sql"" TechType=""QuerySql"" Name=""Customers""><Content>SELECT CardCode, CardName, CreateDate FROM OCRD ORDER BY CardCode</Content></Step>
     <Step Type=""Sql"" TechType=""QuerySql"" Name=""NoCustomers""><Content>SELECT 'none' AS Customers</Content></Step>",
                 @"<Workflow><Main>
     <call-step name=""Count"" persistent=""false""/>
@@ -332,6 +332,8 @@ namespace BELTARIA.Agent.Tests.Service
             Assert.DoesNotContain("<Step Name=\"NoCustomers\"", result.XmlContent);
             Assert.Contains(">Maxi-Teq</Column>", result.XmlContent);
             Assert.Contains(">C30000</Column>", result.XmlContent);
+            // An afternoon time keeps its hour.
+            Assert.Contains(">24-03-04 15:30:00</Column>", result.XmlContent);
 
             string html = TaskMgr.Instance.GetResultByPath(result).ToString();
             Assert.Contains("Maxi-Teq", html);

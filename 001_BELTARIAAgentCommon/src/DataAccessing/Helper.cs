@@ -79,12 +79,11 @@ namespace BELTARIA.Agent.Common.DataAccessing
 
                         string value = string.Empty;
 
-                        // Dates are written with a two-digit year and the hh hour, which has no
-                        // AM/PM marker.
+                        // Dates are written with a two-digit year and the 24-hour HH hour.
                         if (obj is DateTime)
                         {
                             DateTime dt = (DateTime)obj;
-                            value = dt.ToString("yy-MM-dd hh:mm:ss");
+                            value = dt.ToString("yy-MM-dd HH:mm:ss");
                         }
                         else
                         {

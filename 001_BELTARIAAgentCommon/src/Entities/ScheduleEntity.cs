@@ -86,8 +86,7 @@ namespace BELTARIA.Agent.Common.Entities
 
         public string ToShortString()
         {
-            // Uses the "hh" 12-hour format, so morning and evening times print alike.
-            string shortString = string.Format("Start time: {0}. Recurrence Type: {1}", startTime.ToString("yy-MM-dd hh:mm:ss"), recurrenceType);
+            string shortString = string.Format("Start time: {0}. Recurrence Type: {1}", startTime.ToString("yy-MM-dd HH:mm:ss"), recurrenceType);
             return shortString;
         }
 

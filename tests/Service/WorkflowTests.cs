@@ -338,6 +338,10 @@ namespace BELTARIA.Agent.Tests.Service
             string html = TaskMgr.Instance.GetResultByPath(result).ToString();
             Assert.Contains("Maxi-Teq", html);
             Assert.Contains("Microchips", html);
+
+            // A task row whose checksum was cleared in the database is refused when it is loaded.
+            fixture.Execute("BELTARIA", "UPDATE [Task] SET Checksum = NULL WHERE GUID = 'WFRUN00001'");
+            Assert.Throws<RemoteException>(() => new TaskContainer().GetByGuid("WFRUN00001"));
         }
 
         [Fact]

@@ -811,12 +811,12 @@ namespace BELTARIA.Agent.Service.TaskManagement
 
 
         /// <summary>
-        /// A null task or an empty checksum passes: tasks with no checksum are taken as they are.
-        /// Only a present checksum that does not match rejects the task.
+        /// A null task passes. Every saved task carries a checksum, so a missing or cleared one
+        /// fails like one that does not match.
         /// </summary>
         private bool ValidateNewLoadedTask(TaskEntity task)
         {
-            if (task == null || string.IsNullOrEmpty(task.Checksum))
+            if (task == null)
                 return true;
 
             if (!TaskValidator.Current.VerifyChecksum(task, task.Checksum))

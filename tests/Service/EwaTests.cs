@@ -7,6 +7,7 @@ using BELTARIA.Agent.Common.Logging;
 using BELTARIA.Agent.Common.Persisting;
 using BELTARIA.Agent.Common.Utilities;
 using BELTARIA.Agent.Remoting;
+using BELTARIA.Agent.Service.Business.B1ServerProxy;
 using BELTARIA.Agent.Service.TaskManagement;
 using Xunit;
 
@@ -38,6 +39,25 @@ namespace BELTARIA.Agent.Tests.Service
             {
                 Utility.ConfigurationFolder = previous;
             }
+        }
+
+        // The Database Settings section keeps a brace in a database's path, as in a folder named
+        // by a GUID, for every database of the list.
+        [Fact]
+        public void DatabaseSettingsKeepBracesInThePaths()
+        {
+            DbBasicInfoList list = new DbBasicInfoList();
+            foreach (string db in new[] { "SBO-COMMON", "SBODEMO" })
+            {
+                DbBasicInfo info = new DbBasicInfo();
+                info.DbName = db;
+                info.DbPath = @"C:\Data\{5E2A}\" + db + ".mdf";
+                list.Add(info);
+            }
+
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(list.ToXml());
+            Assert.Equal(@"C:\Data\{5E2A}\SBODEMO.mdf", doc.SelectSingleNode("//Row[@Id='1']/Column[@Name='Database Full Path']").InnerText);
         }
     }
 

@@ -637,25 +637,17 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
         #endregion
         public string ToXml()
         {
-            string xmlBody = xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Database Name", Utility.ConvertXmlEntity(DbName));
-            xmlBody += xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Common or Compnay DB", Utility.ConvertXmlEntity(CommonOrCompany));
-            xmlBody += xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Database Full Path", Utility.ConvertXmlEntity(DbPath));
-            xmlBody += xmlItemTemplateString;
+            string xmlBody = string.Format(xmlItemTemplateString, "Database Name", Utility.ConvertXmlEntity(DbName));
+            xmlBody += string.Format(xmlItemTemplateString, "Common or Compnay DB", Utility.ConvertXmlEntity(CommonOrCompany));
+            xmlBody += string.Format(xmlItemTemplateString, "Database Full Path", Utility.ConvertXmlEntity(DbPath));
             // Sizes are labelled in MB. DbBasicInfoList divides DbSize by 1024 for the Poor
             // message, so DbSize must be given in MB.
-            xmlBody = string.Format(xmlBody, "Database Size [MB]", DbSize);
-            xmlBody += xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Delta Growth [%]", DbGrowthPerc);
-            xmlBody += xmlItemTemplateString;
+            xmlBody += string.Format(xmlItemTemplateString, "Database Size [MB]", DbSize);
+            xmlBody += string.Format(xmlItemTemplateString, "Delta Growth [%]", DbGrowthPerc);
             // The recovery model is written as given, without ConvertXmlEntity.
-            xmlBody = string.Format(xmlBody, "Recovery Model", ReoveryModel);
-            xmlBody += xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Transaction Log Path", Utility.ConvertXmlEntity(LogPath));
-            xmlBody += xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Transaction Log Size [MB]", LogSize);
+            xmlBody += string.Format(xmlItemTemplateString, "Recovery Model", ReoveryModel);
+            xmlBody += string.Format(xmlItemTemplateString, "Transaction Log Path", Utility.ConvertXmlEntity(LogPath));
+            xmlBody += string.Format(xmlItemTemplateString, "Transaction Log Size [MB]", LogSize);
             return xmlBody;
         }
     }
@@ -723,9 +715,8 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             string xmlRow = "";
             for (int i = 0; i < this.dbBasicInfoList.Count; i++)
             {
-                xmlRow += rowTemplateInt;
                 DbBasicInfo db = this.dbBasicInfoList[i];
-                xmlRow = string.Format(xmlRow, i, db.ToXml());
+                xmlRow += string.Format(rowTemplateInt, i, db.ToXml());
                 // The Message element is appended after the closing Row tag, so it sits between
                 // rows inside Result rather than inside its own row. An Acceptable message takes the
                 // database name and the short server version.
@@ -836,14 +827,10 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
         #endregion
         public string ToXml()
         {
-            string xmlBody = xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Database Name", Utility.ConvertXmlEntity(DbName));
-            xmlBody += xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Backup Start Date", Utility.ConvertXmlEntity(StartDate));
-            xmlBody += xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Backup Finish Date", Utility.ConvertXmlEntity(FinishDate));
-            xmlBody += xmlItemTemplateString;
-            xmlBody = string.Format(xmlBody, "Backup Size [MB]", BackupSize);
+            string xmlBody = string.Format(xmlItemTemplateString, "Database Name", Utility.ConvertXmlEntity(DbName));
+            xmlBody += string.Format(xmlItemTemplateString, "Backup Start Date", Utility.ConvertXmlEntity(StartDate));
+            xmlBody += string.Format(xmlItemTemplateString, "Backup Finish Date", Utility.ConvertXmlEntity(FinishDate));
+            xmlBody += string.Format(xmlItemTemplateString, "Backup Size [MB]", BackupSize);
             return xmlBody;
         }
     }
@@ -913,9 +900,8 @@ namespace BELTARIA.Agent.Service.Business.B1ServerProxy
             // match each source list's own positions.
             for (int i = 0; i < this.dbBackupInfoList.Count; i++)
             {
-                xmlRow += DbBackupInfoList.rowTemplateInt;
                 DbBackupInfo hw = this.dbBackupInfoList[i];
-                xmlRow = string.Format(xmlRow, i, hw.ToXml());
+                xmlRow += string.Format(DbBackupInfoList.rowTemplateInt, i, hw.ToXml());
             }
             xmlResult = string.Format(xmlResult,
                                       "Successful",

@@ -1387,8 +1387,7 @@ GROUP BY T0.VersionNum order by StartDate DESC
 
             DbBasicInfoList dbInfoList = new DbBasicInfoList();
 
-            // GetDbBasicInfo returns null on a general failure, so this assignment then throws
-            // NullReferenceException to the caller.
+            // A general failure in GetDbBasicInfo arrives as RemoteException and ends this call.
             DbBasicInfo dbInfo = GetDbBasicInfo("SBO-COMMON");
             // Errors from GetB1Version and GetB1CompanyVersion arrive as RemoteException and end
             // this whole call.
@@ -1481,7 +1480,7 @@ GROUP BY T0.VersionNum order by StartDate DESC
                                 // A KB growth is turned into a percentage of the current size. For
                                 // example, 1024 KB growth on a 10 MB database gives 1024 * 100 /
                                 // 1024 / 10 = 10.00. A DbSize of zero makes this division throw,
-                                // which the general catch turns into a null result.
+                                // which the general catch turns into a RemoteException.
                                 dbInfo.DbGrowthPerc = decimal.Round(((Convert.ToDecimal(dbSizeLiteral) * 100)/(decimal)1024/dbInfo.DbSize), 2);
                             }
                             else if (dbSizeLiteral.IndexOf("%") > 0)
@@ -1512,9 +1511,8 @@ GROUP BY T0.VersionNum order by StartDate DESC
             catch (Exception ex)
             {
                 logger.Error("Failed to get database basic information in" + dbName, ex);
+                throw new RemoteException((int)SBOErrorCode.ERR_GET_DB_FAIL);
             }
-
-            return null;
         }
 
         /// <summary>

@@ -73,9 +73,8 @@ namespace BELTARIA.Agent.Service.Infrastructure.Workflow.Language
 
             if (withError)
             {
-                // Written raw, so the text is emitted without escaping and must already be valid
-                // XML content.
-                writer.WriteRaw(errorMessage);
+                // Escaped again, as Load reads the decoded InnerText.
+                writer.WriteString(errorMessage);
             }
 
             writer.WriteEndElement();

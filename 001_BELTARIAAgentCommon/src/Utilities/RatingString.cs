@@ -5,6 +5,7 @@ namespace BELTARIA.Agent.Common.Utilities
         public const string Excellent = "Excellent";
         public const string Acceptable = "Acceptable";
         public const string Poor = "Poor";
+        public const string None = "None";
 
         public static string Convert(RatingValue rating)
         {
@@ -19,6 +20,8 @@ namespace BELTARIA.Agent.Common.Utilities
                     return Acceptable;
                 case RatingValue.Poor:
                     return Poor;
+                case RatingValue.None:
+                    return None;
                 default:
                     return Excellent;
             }
